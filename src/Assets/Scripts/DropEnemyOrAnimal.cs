@@ -1,0 +1,11 @@
+using UnityEngine;
+
+[System.Serializable]
+
+public class DropEnemyOrAnimal
+{
+    public int DropID;
+    public int MaxCount;
+    public int MinCount;
+    public int Chance;
+}

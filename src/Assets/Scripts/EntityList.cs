@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class EntityList : MonoBehaviour
+{
+    public GameObject[] Entity;
+    public string[] EntiryNames;
+}

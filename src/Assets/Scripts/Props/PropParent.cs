@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PropParent : MonoBehaviour
+{
+    public Transform[] PropGroup;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Toolses : MonoBehaviour
+{
+    public void DestroyObject(GameObject obj)
+    {
+        Destroy(obj);
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+public class TextEventManager : MonoBehaviour
+{
+    public static UnityEvent ErrorPanel;
+}
