@@ -41,7 +41,7 @@ public class CreateToolTip : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
                             TooltipM.EnchantLevelsText[i].color = Color.green;
                         else
                             TooltipM.EnchantLevelsText[i].color = Color.red;
-                        if (currentItem.spells.spells[i].spelltype == SpellType.Dmg)
+                        if (currentItem.spells.spells[i].spelltype == SpellType.attack)
                             TooltipM.EnchantLevelsText[i].text = "ATK:+" + currentItem.spells.spells[i].AttackBuff;
                         else if (currentItem.spells.spells[i].spelltype == SpellType.durability)
                             TooltipM.EnchantLevelsText[i].text = "DUR:+" + currentItem.spells.spells[i].DurabilityBuff;

@@ -1,0 +1,6 @@
+public enum ArmorTypes
+{
+    Helmet,
+    Top,
+    Pants
+}

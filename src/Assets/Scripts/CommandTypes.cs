@@ -1,0 +1,8 @@
+public enum CommandTypes
+{
+    AddItem,
+    ChangeTime,
+    ChangeWeather,
+    SpawnEntity,
+    AddmMoney
+}

@@ -1,0 +1,12 @@
+public enum FoodBuffs
+{
+    None,
+    AttackBuff,
+    DefenceBuff,
+    MaxEnergyBuff,
+    MaxHpBuff,
+    AttackDeBuff,
+    DefenceDeBuff,
+    MaxEnergyDeBuff,
+    MaxHpDeBuff
+}

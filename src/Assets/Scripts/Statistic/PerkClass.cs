@@ -1,0 +1,10 @@
+public enum PerkClass
+{
+    Attack,
+    AxeAttack,
+    Defence,
+    Speed,
+    EnergyRecovery,
+    Energyspending,
+    Health
+}

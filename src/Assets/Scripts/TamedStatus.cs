@@ -1,0 +1,5 @@
+public enum TamedStatus
+{
+    Wait,
+    Active
+}

@@ -1,0 +1,6 @@
+public enum MobType
+{
+    Friendly,
+    Wild,
+    Angry
+}

@@ -1,0 +1,5 @@
+public enum Scenes
+{
+    MainMenu = 0,
+    Scene1 = 1
+}

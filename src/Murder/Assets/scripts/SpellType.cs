@@ -1,0 +1,6 @@
+public enum SpellType
+{
+    attack,
+    durability,
+    speed
+}
