@@ -36,13 +36,13 @@ public class Host
             case "key": if (Key(arg, out KeyCode key)) { Engine.Key(key); return; } break;
             case "hold": if (Key(arg, out key)) Engine.Hold(key); break;
             case "release": if (Key(arg, out key)) Engine.Release(key); break;
-            case "click": Pointer(arg, go => ExecuteEvents.Click(go, PointerEventData.InputButton.Left)); break;
-            case "rclick": Pointer(arg, go => ExecuteEvents.Click(go, PointerEventData.InputButton.Right)); break;
-            case "enter": Pointer(arg, ExecuteEvents.Enter); break;
-            case "exit": Pointer(arg, ExecuteEvents.Exit); break;
+            case "click": Pointer(arg, go => ExecuteEvents.Click(go, PointerEventData.InputButton.Left)); return;
+            case "rclick": Pointer(arg, go => ExecuteEvents.Click(go, PointerEventData.InputButton.Right)); return;
+            case "enter": Pointer(arg, ExecuteEvents.Enter); return;
+            case "exit": Pointer(arg, ExecuteEvents.Exit); return;
             case "drag":
                 GameObject to = words.Length > 2 ? Find(words[2]) : null;
-                if (to != null) Pointer(arg, from => ExecuteEvents.Drag(from, to));
+                if (to != null) { Pointer(arg, from => ExecuteEvents.Drag(from, to)); return; }
                 break;
             case "type": Type(arg, string.Join(" ", words.Skip(2))); break;
             case "select": Select(arg, words.Length > 2 ? words[2] : null); break;
@@ -84,12 +84,12 @@ public class Host
         for (int i = 0; i < t.childCount; i++) yield return t.GetChild(i).gameObject;
     }
 
+    // The pointer event goes in the next frame, where Unity's EventSystem sends it.
     void Pointer(string path, Action<GameObject> send)
     {
         GameObject go = Find(path);
-        if (go == null) return;
-        if (!go.activeInHierarchy) { Err.WriteLine(path + " is not shown"); return; }
-        send(go);
+        if (go != null && !go.activeInHierarchy) { Err.WriteLine(path + " is not shown"); go = null; }
+        Engine.Frame(go == null ? null : () => send(go));
     }
 
     void Type(string path, string text)
