@@ -203,6 +203,7 @@ public class Inventory : MonoBehaviour
                     Slid.value = item[i].itemDmg.Damage;
                     SliderDuration.gameObject.SetActive(true);
                 }
+                else SliderDuration.gameObject.SetActive(false);
                 if (item[i].countItem > 1)
                 {
                     NumText.text = item[i].countItem.ToString();
@@ -250,6 +251,7 @@ public class Inventory : MonoBehaviour
                     Slid2.value = item[i].itemDmg.Damage;
                     SliderDuration2.gameObject.SetActive(true);
                 }
+                else SliderDuration2.gameObject.SetActive(false);
 
             }
             else
