@@ -210,6 +210,13 @@ public partial class GameScene
         useScript use = Add<useScript>(Player);
         Set(use, "usePanel", prompt);
         Set(use, "NameText", Text("Name", prompt.transform));
+        GameObject notice = Obj("Notice", Canvas.transform, false);
+        Text("Text", notice.transform, "Gather wood and stone before the night comes.");
+        Switch("Close", notice.transform, "CLOSE", null, notice);
+        useArea board = Add<useArea>("NoticeBoard", World.transform, a => a.AreaName = "Notice board");
+        board.transform.position = new Vector3(0, 1, -6);
+        Add<BoxCollider>(board.gameObject, c => { c.isTrigger = true; c.size = new Vector3(3, 2, 3); });
+        UnityEventTools.AddBoolPersistentListener(board.AreaEvent, notice.SetActive, true);
 
         GameObject fps = Obj("FPS", Canvas.transform);
         Add<FPS>(fps, f => f.FPSTEXT = Text("Text", fps.transform));
@@ -264,7 +271,9 @@ public partial class GameScene
         GameObject panel = Obj("Panel", root.transform, false);
         GameObject line = Obj("Line", Prefabs.transform);
         Add<TextMeshProUGUI>(line);
-        Entities = Add<EntityList>(Obj("Entities", Prefabs.transform), e => { e.Entity = new GameObject[0]; e.EntiryNames = new string[0]; });
+        GameObject dummy = Obj("Dummy", Prefabs.transform);
+        Add<BoxCollider>(dummy, c => { c.center = new Vector3(0, 1, 0); c.size = new Vector3(0.6f, 2, 0.6f); });
+        Entities = Add<EntityList>(Obj("Entities", Prefabs.transform), e => { e.Entity = new[] { dummy }; e.EntiryNames = new[] { "Training dummy" }; });
         Console console = Add<Console>(root, c =>
         {
             c.Commands = new[]
@@ -312,7 +321,10 @@ public partial class GameScene
         CatalogueItem(items, Wood, "Wood", "A log for building and crafting", 2, true);
         CatalogueItem(items, Stone, "Stone", "A hard stone", 3, true);
         CatalogueItem(items, Axe, "Axe", "Chops trees", 20, false, 50);
-        CatalogueItem(items, Sword, "Sword", "A sharp blade", 30, false, 60);
+        Item sword = CatalogueItem(items, Sword, "Sword", "A sharp blade", 30, false, 60);
+        sword.spells.spells.Add(new SpellItem { spelltype = SpellType.attack, AttackBuff = 5 });
+        sword.spells.spells.Add(new SpellItem { spelltype = SpellType.durability, DurabilityBuff = 20 });
+        sword.spells.spells.Add(new SpellItem { spelltype = SpellType.speed, SpeedBuff = 0.2f });
         CatalogueItem(items, Bow, "Bow", "Hold to draw, release to shoot", 25, false, 40);
         CatalogueItem(items, Arrow, "Arrow", "Ammunition for the bow", 1, true);
         CatalogueItem(items, Meat, "Meat", "Restores health and food", 5, true);
@@ -329,10 +341,18 @@ public partial class GameScene
         CatalogueItem(items, WateringCan, "Watering can", "Waters a seed bed", 8, false, 10);
         CatalogueItem(items, FertilizerBag, "Fertilizer", "Makes plants grow faster", 6, false, 5);
         CatalogueItem(items, Carrot, "Carrot", "A fresh crop", 4, true);
-        Object.Instantiate(Item(Stone).gameObject, ItemsInWorld).transform.position = new Vector3(0, 0.25f, 3);
-        GameObject wood = Object.Instantiate(Item(Wood).gameObject, ItemsInWorld);
-        wood.transform.position = new Vector3(2, 0.25f, 3);
-        wood.GetComponent<Item>().countItem = 3;
+        WorldItem(Stone, new Vector3(0, 0.25f, 3));
+        WorldItem(Wood, new Vector3(2, 0.25f, 3), 3);
+        WorldItem(Axe, new Vector3(4, 0.25f, 3));
+        WorldItem(Axe, new Vector3(6, 0.25f, 3));
+        WorldItem(Stone, new Vector3(-2, 0.25f, 3));
+    }
+
+    void WorldItem(int id, Vector3 position, int count = 1)
+    {
+        GameObject go = Object.Instantiate(Item(id).gameObject, ItemsInWorld);
+        go.transform.position = position;
+        go.GetComponent<Item>().countItem = count;
     }
 
     void BuildManagers()
