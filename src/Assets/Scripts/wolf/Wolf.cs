@@ -214,7 +214,6 @@ public class Wolf : MonoBehaviour
             if (!Dead && ThisPack.AnimalsAttack)
             {
                 AttackAnimal = true;
-                Animal = GameObject.FindGameObjectWithTag("Player").transform;
 
                 AU.PlayOneShot(SeekSound);
                 WolfAI.stoppingDistance = 2; // относится к волкам
