@@ -10,6 +10,7 @@ public class HandsWork : MonoBehaviour
     bool Open;
     private void Update()
     {
+        Open = HandWorkstation.Open;
         if (Input.GetKeyDown(OpenKey))
         {
             if (!Open && !Inventory.AnotherPanelOpen)

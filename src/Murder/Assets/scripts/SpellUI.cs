@@ -120,6 +120,7 @@ public class SpellUI : MonoBehaviour
         for (int i = 0; i < stems.NeedItems.Length; i++)
         {
             ItemIcons[i].sprite = item[i].Icon;
+            ItemIcons[i].enabled = true;
             if (stems.NeedCountItems[i] > 1)
             {
                 TextCount[i].text = stems.NeedCountItems[i].ToString();
