@@ -397,7 +397,7 @@ public partial class GameScene
         Set(tempUI, "TempImage", Image("Icon", temp.transform));
         Set(tempUI, "TemperatureCell", cell);
         Set(tempUI, "TemperatureCellImage", Image("Icon", cell.transform));
-        Set(tempUI, "ColorImg", Image("Tint", hud));
+        Set(tempUI, "ColorImg", Image("Tint", hud, "tint"));
         Set(tempUI, "ScreenImg", Image("Frost", hud));
         Set(tempUI, "HotColor", new Color(1, 0.4f, 0, 1));
         Set(tempUI, "ColdColor", new Color(0, 0.6f, 1, 1));
@@ -479,7 +479,7 @@ public partial class GameScene
         Waypoints = Add<WaypointManager>(quests, w =>
         {
             w.WaypointImage = Image("Marker", waypoint.transform, "waypoint");
-            w.DistanceText = Text("Distance", waypoint.transform);
+            w.DistanceText = Text("Distance", w.WaypointImage.transform);
         });
         Quests = Add<QuestsManager>(quests, q => q.QuestsParent = Obj("List", quests.transform).transform);
         Set(Quests, "Waypointmap", Waypoints);

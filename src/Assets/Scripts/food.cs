@@ -119,6 +119,7 @@ public class food : MonoBehaviour
                     {
                        
                         CurrBuffs[i] = foodbuff;
+                        BuffChange();
                     }
                    
                 }
