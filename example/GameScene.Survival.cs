@@ -202,7 +202,7 @@ public partial class GameScene
         return Add<waypoint>(Obj(name, parent, at));
     }
 
-    static QuestItem Need(int id, int count, params int[] otherIds)
+    static QuestItem QuestNeed(int id, int count, params int[] otherIds)
     {
         QuestItem need = ScriptableObject.CreateInstance<QuestItem>();
         need.IdNeed = id;
@@ -241,10 +241,10 @@ public partial class GameScene
         QuestTalk talk = ScriptableObject.CreateInstance<QuestTalk>();
         talk.NPCname = "Smith";
         quest meatQuest = Quest("Meat for the winter", "Bring the hunter two pieces of meat (or carrots) and tell the smith his arrows are ready.",
-            new List<QuestTalk> { talk }, new List<QuestItem> { Need(Meat, 2, Carrot) }, new List<waypoint> { hunting, hunterAt },
+            new List<QuestTalk> { talk }, new List<QuestItem> { QuestNeed(Meat, 2, Carrot) }, new List<waypoint> { hunting, hunterAt },
             new[] { Item(Bow) }, 40, 60);
         quest woodQuest = Quest("Fuel for the forge", "Bring the smith three logs and a stone.",
-            new List<QuestTalk>(), new List<QuestItem> { Need(Wood, 3), Need(Stone, 1) }, new List<waypoint> { woodpile, smithAt },
+            new List<QuestTalk>(), new List<QuestItem> { QuestNeed(Wood, 3), QuestNeed(Stone, 1) }, new List<waypoint> { woodpile, smithAt },
             new Item[0], 20, 50);
 
         dialogue hunter = Dialogue("Hunter", "Hello, traveller. The winter will be long.", new[] { "Can I help you?", "Goodbye" }, new[] { false, true });

@@ -271,9 +271,7 @@ public partial class GameScene
         GameObject panel = Obj("Panel", root.transform, false);
         GameObject line = Obj("Line", Prefabs.transform);
         Add<TextMeshProUGUI>(line);
-        GameObject dummy = Obj("Dummy", Prefabs.transform);
-        Add<BoxCollider>(dummy, c => { c.center = new Vector3(0, 1, 0); c.size = new Vector3(0.6f, 2, 0.6f); });
-        Entities = Add<EntityList>(Obj("Entities", Prefabs.transform), e => { e.Entity = new[] { dummy }; e.EntiryNames = new[] { "Training dummy" }; });
+        Entities = Add<EntityList>(Obj("Entities", Prefabs.transform));
         Console console = Add<Console>(root, c =>
         {
             c.Commands = new[]
@@ -321,10 +319,7 @@ public partial class GameScene
         CatalogueItem(items, Wood, "Wood", "A log for building and crafting", 2, true);
         CatalogueItem(items, Stone, "Stone", "A hard stone", 3, true);
         CatalogueItem(items, Axe, "Axe", "Chops trees", 20, false, 50);
-        Item sword = CatalogueItem(items, Sword, "Sword", "A sharp blade", 30, false, 60);
-        sword.spells.spells.Add(new SpellItem { spelltype = SpellType.attack, AttackBuff = 5 });
-        sword.spells.spells.Add(new SpellItem { spelltype = SpellType.durability, DurabilityBuff = 20 });
-        sword.spells.spells.Add(new SpellItem { spelltype = SpellType.speed, SpeedBuff = 0.2f });
+        CatalogueItem(items, Sword, "Sword", "A sharp blade", 30, false, 60);
         CatalogueItem(items, Bow, "Bow", "Hold to draw, release to shoot", 25, false, 40);
         CatalogueItem(items, Arrow, "Arrow", "Ammunition for the bow", 1, true);
         CatalogueItem(items, Meat, "Meat", "Restores health and food", 5, true);

@@ -229,6 +229,8 @@ namespace UnityEngine
             foreach (Rigidbody body in Engine.All<Rigidbody>().ToList())
             {
                 if (body.isKinematic) continue;
+                // A body at rest on something still there sleeps, as in Unity.
+                if (body.velocity.sqrMagnitude == 0 && contacts.Any(c => ReferenceEquals(c.Item1, body) && c.Item2 as Collider != null && ((Collider)c.Item2).enabled)) continue;
                 if (body.useGravity) body.velocity += gravity * dt;
                 Vector3 motion = body.velocity * dt;
                 if (motion.sqrMagnitude == 0) continue;
@@ -272,6 +274,9 @@ namespace UnityEngine
         {
             var now = new HashSet<(Object, Object)>(new PairComparer());
             Rigidbody[] bodies = colliders.Select(c => c.attachedRigidbody).ToArray();
+            // Each collider's world bounds, to pass over the pairs that are far apart.
+            Vector3[] centres = colliders.Select(c => c.WorldCenter).ToArray();
+            Vector3[] extents = colliders.Select(c => new Vector3(c.Extent(Vector3.right), c.Extent(Vector3.up), c.Extent(Vector3.forward))).ToArray();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
@@ -281,6 +286,8 @@ namespace UnityEngine
                     Rigidbody ra = bodies[i], rb = bodies[j];
                     if (ra == null && rb == null && !(a is CharacterController) && !(b is CharacterController)) continue;
                     if (a.gameObject == b.gameObject || (ra != null && ra == rb)) continue;
+                    Vector3 gap = centres[j] - centres[i], reach = extents[i] + extents[j];
+                    if (Math.Abs(gap.x) > reach.x || Math.Abs(gap.y) > reach.y || Math.Abs(gap.z) > reach.z) continue;
                     if (Depth(a, b) <= 1e-3f) continue;
                     now.Add((a, b));
                     string message = triggerPairs.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter";

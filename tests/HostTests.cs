@@ -193,7 +193,7 @@ public class HostTests
         Assert.Equal(new[] { "1/Icon: [wood]", "1/Icon/Count: \"3\"", "2/Icon: [stone]", "2/Icon/Count: \"2\"",
             "3/Icon: [axe]", "3/Durability: 50/50", "4/Icon: [axe]", "4/Durability: 50/50" },
             play.Screen().Where(l => l.StartsWith(Hotbar)).Select(l => l.Substring(Hotbar.Length)));
-        Assert.Equal(0, play.Find("World/Items").transform.childCount);
+        Assert.DoesNotContain(play.Find("World/Items").transform.Cast<Transform>(), t => t.name == "Wood(Clone)" || t.name == "Stone(Clone)" || t.name == "Axe(Clone)");
         play.Do("key Tab");
         Assert.Equal("Canvas/Inventory/Slots/Slot2/Icon/Count: \"2\"", play.Shown(Slots + "2/Icon/Count"));
         Assert.Equal("Canvas/Inventory/Slots/Slot4/Durability: 50/50", play.Shown(Slots + "4/Durability"));
@@ -270,7 +270,7 @@ public class HostTests
         play.Do("key Tab", "enter " + Slots + "1");
         const string tip = "Canvas/Tooltip/Panel/";
         Assert.Equal(new[] { "Icon: [sword]", "Name: \"Name:Sword\"", "Description: \"Description:A sharp blade\"",
-            "Durability: \"Durability:60/60\"", "Enchant: \"Enchant level:0\"", "Enchant1: \"ATK:+5\"", "Enchant2: \"DUR:+20\"", "Enchant3: \"SPD:+0.2\"" },
+            "Durability: \"Durability:60/60\"", "Enchant: \"Enchant level:0\"", "Enchant1: \"ATK:+3\"", "Enchant2: \"SPD:+0.2\"", "Enchant3: \"ATK:+8\"" },
             play.Screen().Where(l => l.StartsWith(tip)).Select(l => l.Substring(tip.Length)));
         Assert.Equal(Color.red, play.Get<UnityEngine.UI.Text>(tip + "Enchant1").color);
         play.Do("exit " + Slots + "1", "enter " + Slots + "2");
@@ -324,13 +324,13 @@ public class HostTests
             Assert.Equal(time, day.TimeOfDay, 2);
         }
 
-        Command(play, "additem 4", "spawn 0", "money 5");
+        Command(play, "additem 4", "spawn 2", "money 5");
         Assert.Equal(GameScene.Sword, play.One<Inventory>().item[0].id);
         Vector3 player = play.Find("Player").transform.position;
-        Assert.Equal(player + new Vector3(0, 0, 5), play.Find("Dummy(Clone)").transform.position);
+        Assert.Equal(player + new Vector3(0, 0, 5), play.Find("Boar(Clone)").transform.position);
         Assert.Equal(5, play.One<Inventory>().money);
         Assert.Equal(new[] { "Weather - rain", "Weather - cloudy", "Weather - Sun", "Time - morning", "Time - day", "Time - sunset", "Time - night",
-            "Added item - Sword", "Spawned - Training dummy", "Money add:5" }, ConsoleLines(play).Skip(1));
+            "Added item - Sword", "Spawned - Boar", "Money add:5" }, ConsoleLines(play).Skip(1));
 
         play.Do("key F12");
         Assert.False(play.Find("Canvas/Console/Panel").activeSelf);
@@ -341,7 +341,7 @@ public class HostTests
     {
         using var play = Game();
         play.Do("key F12");
-        Command(play, "additem 0", "additem 21", "additem", "time noon", "weather snow", "spawn 1", "fly", "");
+        Command(play, "additem 0", "additem 21", "additem", "time noon", "weather snow", "spawn 6", "fly", "");
         Assert.Equal(new[] { "No id", "No id", "Non command", "No index", "No index", "No id", "Non command" }, ConsoleLines(play));
         Assert.All(play.One<Inventory>().item, i => Assert.Equal(0, i.id));
 

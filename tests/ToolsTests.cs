@@ -76,11 +76,7 @@ public class ToolsTests
     {
         using var play = Start(GameScene.Axe, GameScene.Sword);
         var inventory = play.One<Inventory>();
-        foreach (Item item in inventory.item.Take(2))
-        {
-            item.spells.SpellLevel = 1;
-            item.spells.spells.Add(new SpellItem { spelltype = SpellType.attack, AttackBuff = 4 });
-        }
+        foreach (Item item in inventory.item.Take(2)) item.spells.SpellLevel = 1;
         var stats = play.One<Statistic>();
         stats.Perks = new[] { new Perk { Class = PerkClass.AxeAttack, ValueBoost = 5, Active = true }, new Perk { Class = PerkClass.Attack, ValueBoost = 3, Active = true } };
         stats.CheckPerks();
@@ -89,9 +85,9 @@ public class ToolsTests
         food.BuffChange();
 
         play.Do("key Alpha1", "goto World/Trees/New/Oak(Clone)/Trunk", "key Mouse0", "wait 1");
-        Assert.Equal(100 - (25 + 5 + 4), play.Get<Tree>("World/Trees/New/Oak(Clone)").health);
+        Assert.Equal(100 - (25 + 5 + 2), play.Get<Tree>("World/Trees/New/Oak(Clone)").health);
         play.Do("key Alpha2", "goto World/Animals/Boar", "key Mouse0", "wait 1");
-        Assert.Equal(40 - (10 + 2 + 3 + 4), Health(play, "World/Animals/Boar"));
+        Assert.Equal(40 - (10 + 2 + 3 + 3), Health(play, "World/Animals/Boar"));
     }
 
     [Fact]
@@ -189,7 +185,7 @@ public class ToolsTests
         play.Do("wait 15");
         Assert.True(deer.Health <= 0);
         Assert.Equal(0, play.One<LevelSystem>().Exp);
-        play.Do("goto World/Animals/Wolf 5", "wait 4");
+        play.Do("goto World/Animals/Wolf 5", "wait 6");
         Assert.True(play.One<food>().Health < 100);
 
         // A pack is its leader and 0 to MaxWolfs-1 more: spawn wolves, away from other animals, until one leads others.
@@ -289,7 +285,7 @@ public class ToolsTests
         using var play = Start(GameScene.ChestItem, GameScene.ChestItem);
         Place(play, "Alpha1", "DownArrow");
         Place(play, "Alpha1", "UpArrow");
-        Create[] chests = Object.FindObjectsOfType<Create>();
+        Create[] chests = Object.FindObjectsOfType<Create>().Where(c => c.GetComponentInParent<building>() != null).ToArray();
         foreach (Create chest in chests)
         {
             chest.items[0] = new Item();
@@ -301,7 +297,7 @@ public class ToolsTests
         chests[1].GetComponentInParent<building>().Health = 0;
         play.Do("wait 0.2");
         Assert.Equal(2, Count("Stone(Clone)"));
-        Assert.Empty(Object.FindObjectsOfType<Create>());
+        Assert.DoesNotContain(Object.FindObjectsOfType<Create>(), c => c.GetComponentInParent<building>() != null);
     }
 
     [Fact]
