@@ -272,7 +272,7 @@ namespace UnityEngine
 
         static void StepTriggers(List<Collider> colliders)
         {
-            var now = new HashSet<(Object, Object)>(new PairComparer());
+            var now = new List<(Object, Object)>();
             Rigidbody[] bodies = colliders.Select(c => c.attachedRigidbody).ToArray();
             // Each collider's world bounds, to pass over the pairs that are far apart.
             Vector3[] centres = colliders.Select(c => c.WorldCenter).ToArray();
@@ -282,29 +282,34 @@ namespace UnityEngine
                 {
                     Collider a = colliders[i], b = colliders[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
-                    if (a == null || b == null || !a.enabled || !b.enabled) continue;
                     Rigidbody ra = bodies[i], rb = bodies[j];
                     if (ra == null && rb == null && !(a is CharacterController) && !(b is CharacterController)) continue;
                     if (a.gameObject == b.gameObject || (ra != null && ra == rb)) continue;
                     Vector3 gap = centres[j] - centres[i], reach = extents[i] + extents[j];
                     if (Math.Abs(gap.x) > reach.x || Math.Abs(gap.y) > reach.y || Math.Abs(gap.z) > reach.z) continue;
-                    if (Depth(a, b) <= 1e-3f) continue;
-                    now.Add((a, b));
-                    string message = triggerPairs.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter";
-                    Message(a, message, b);
-                    Message(b, message, a);
+                    if (Depth(a, b) > 1e-3f) now.Add((a, b));
                 }
+            var current = new HashSet<(Object, Object)>(now, new PairComparer());
             var alive = new HashSet<Collider>(colliders);
+            // Exits first, so that leaving one area and entering another in the same step ends inside the new one.
             foreach (var pair in triggerPairs)
             {
-                if (now.Contains(pair)) continue;
+                if (current.Contains(pair)) continue;
                 Collider a = (Collider)pair.Item1, b = (Collider)pair.Item2;
                 if (a == null || b == null || !a.enabled || !b.enabled || !alive.Contains(a) || !alive.Contains(b)) continue;
                 if (!a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
                 Message(a, "OnTriggerExit", b);
                 Message(b, "OnTriggerExit", a);
             }
-            triggerPairs = now;
+            foreach (var pair in now)
+            {
+                Collider a = (Collider)pair.Item1, b = (Collider)pair.Item2;
+                if (a == null || b == null || !a.enabled || !b.enabled) continue;
+                string message = triggerPairs.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter";
+                Message(a, message, b);
+                Message(b, message, a);
+            }
+            triggerPairs = current;
         }
 
         static void Message(Collider c, string message, object arg)
