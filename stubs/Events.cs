@@ -8,7 +8,7 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public enum PersistentListenerMode { EventDefined, Void, Object, Int, Float, String, Bool }
+    public enum PersistentListenerMode { EventDefined, Void, Object, Int, String, Bool }
 
     // One Inspector listener: target object, method name, mode and its argument (copied by Instantiate).
     [Serializable]
@@ -18,15 +18,10 @@ namespace UnityEngine.Events
         [SerializeField] internal string m_MethodName;
         [SerializeField] internal PersistentListenerMode m_Mode;
         [SerializeField] internal int m_IntArgument;
-        [SerializeField] internal float m_FloatArgument;
         [SerializeField] internal string m_StringArgument;
         [SerializeField] internal bool m_BoolArgument;
         [SerializeField] internal Object m_ObjectArgument;
         [SerializeField] internal string m_ObjectArgumentAssemblyTypeName;
-
-        public Object target { get { return m_Target; } }
-        public string methodName { get { return m_MethodName; } }
-        public PersistentListenerMode mode { get { return m_Mode; } }
 
         internal void Invoke(Type[] eventTypes, object[] eventArgs)
         {
@@ -37,7 +32,6 @@ namespace UnityEngine.Events
             {
                 case PersistentListenerMode.EventDefined: types = eventTypes; args = eventArgs; break;
                 case PersistentListenerMode.Int: types = new[] { typeof(int) }; args = new object[] { m_IntArgument }; break;
-                case PersistentListenerMode.Float: types = new[] { typeof(float) }; args = new object[] { m_FloatArgument }; break;
                 case PersistentListenerMode.String: types = new[] { typeof(string) }; args = new object[] { m_StringArgument }; break;
                 case PersistentListenerMode.Bool: types = new[] { typeof(bool) }; args = new object[] { m_BoolArgument }; break;
                 case PersistentListenerMode.Object:
@@ -140,11 +134,6 @@ namespace UnityEditor.Events
         public static void AddIntPersistentListener(UnityEventBase unityEvent, UnityAction<int> call, int argument)
         {
             Add(unityEvent, call, PersistentListenerMode.Int).m_IntArgument = argument;
-        }
-
-        public static void AddFloatPersistentListener(UnityEventBase unityEvent, UnityAction<float> call, float argument)
-        {
-            Add(unityEvent, call, PersistentListenerMode.Float).m_FloatArgument = argument;
         }
 
         public static void AddStringPersistentListener(UnityEventBase unityEvent, UnityAction<string> call, string argument)

@@ -61,7 +61,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Out.WriteLine(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Console.Error.WriteLine(message == null ? "Null" : message.ToString()); }
         public static void LogError(object message) { Console.Error.WriteLine(message == null ? "Null" : message.ToString()); }
         public static void LogException(Exception exception)
         {
@@ -81,16 +80,12 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
 
-        public void SetFloat(string name, float value) { floats[name] = value; }
-        public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
+        public void SetFloat(string name, float value) { }
         public void SetColor(string name, Color value) { colors[name] = value; }
         public Color GetColor(string name) { return colors.TryGetValue(name, out Color v) ? v : Color.clear; }
-        public void SetVector(string name, Vector4 value) { vectors[name] = value; }
-        public Vector4 GetVector(string name) { return vectors.TryGetValue(name, out Vector4 v) ? v : Vector4.zero; }
+        public void SetVector(string name, Vector4 value) { }
     }
 
     public class Light : Behaviour
@@ -114,7 +109,6 @@ namespace UnityEngine
         public bool isPlaying { get { return playing && isActiveAndEnabled; } }
 
         public void Play() { playing = m_Clip != null && isActiveAndEnabled; }
-        public void Stop() { playing = false; }
         public void PlayOneShot(AudioClip clip) { }
     }
 
@@ -141,7 +135,6 @@ namespace UnityEngine
 
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
         public Material material { get { return m_Material; } set { m_Material = value; } }
-        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; } }
     }
 
     public class MeshRenderer : Renderer { }
@@ -178,14 +171,12 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int level;
         public static int vSyncCount = 1;
         public static float lodBias = 1f;
         public static int maximumLODLevel;
 
-        public static void SetQualityLevel(int index) { level = Math.Max(0, index); }
-        public static int GetQualityLevel() { return level; }
-        internal static void Reset() { level = 0; vSyncCount = 1; lodBias = 1f; maximumLODLevel = 0; }
+        public static void SetQualityLevel(int index) { }
+        internal static void Reset() { vSyncCount = 1; lodBias = 1f; maximumLODLevel = 0; }
     }
 
     public static class Screen
@@ -235,7 +226,6 @@ namespace UnityEngine
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out string v) ? v : defaultValue; }
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
         public static void Save()
         {
             var v = Values;
