@@ -52,6 +52,7 @@ public class HostTests
         Assert.Contains("Canvas/Point: [crosshair]", play.Screen());
         Assert.Null(play.Find("Canvas/Main"));
         Assert.True(File.Exists(Path.Combine(play.Data, "save", "first.save")));
+        Assert.DoesNotContain("Exception", play.Log);
     }
 
     [Fact]
