@@ -207,10 +207,10 @@ public class QuestAndDialogData
             }
             for (int k = 0; k < QuestData[i].TalkQuests.Count; k++)
             {
-                questmag.Quests[i].QuestsTalk.Add(new QuestTalk());
-                questmag.Quests[i].QuestsTalk[k].NPCname = QuestData[i].TalkQuests[k].NPCNAME;
-                questmag.Quests[i].QuestsTalk[k].Accepted = QuestData[i].TalkQuests[k].Accepted;
-                questmag.Quests[i].QuestsTalk[k].Showing = QuestData[i].TalkQuests[k].Showing;
+                questmag.Quests[i].QuestsTalk.Add(new QuestTalk { IsNew = true });
+                questmag.Quests[i].QuestsTalk[^1].NPCname = QuestData[i].TalkQuests[k].NPCNAME;
+                questmag.Quests[i].QuestsTalk[^1].Accepted = QuestData[i].TalkQuests[k].Accepted;
+                questmag.Quests[i].QuestsTalk[^1].Showing = QuestData[i].TalkQuests[k].Showing;
             }
             for (int k = 0; k < questmag.Quests[i].QuestsTalk.Count; k++)
             {

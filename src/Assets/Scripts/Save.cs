@@ -52,6 +52,7 @@ public class Save : MonoBehaviour
 
         PlayerPos.LoadPos(data.PlayerPos);
         inven = data.invendata.LoadInven(inven);
+        data.statsData.LoadStats(stats);
         Food = data.foodData.LoadFood(Food);
         inven.goldchecker.DispayGold(inven.money);
         FindObjectOfType<armorManager>().DisplayArmor();
@@ -70,7 +71,6 @@ public class Save : MonoBehaviour
         TreeManager.LoadTrees(data.TreeStorage);
         data.lvlData.LoadData(LvlSystem);
         LvlSystem.ShowSlider();
-        data.statsData.LoadStats(stats);
         yield return new WaitForSeconds(0.1f);
         dialogsData.Load(data.questAnddialog.DialogsData.ToArray());
         
