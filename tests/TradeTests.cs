@@ -135,6 +135,8 @@ public class TradeTests
 
         play.Do("click Canvas/Shop/Panel/Goods/3/Buy");
         Assert.Equal((10, 1), (Money(play), Count(play, TreasureKey)));
+        Text popup = play.Find("Canvas/Gold/Popups").transform.Cast<Transform>().Last().GetComponent<Text>();
+        Assert.Equal(("-40GOLD", Color.red), (popup.text, popup.color));
         play.Do("click Canvas/Shop/Panel/Goods/3/Buy");
         Assert.Equal((10, 1), (Money(play), Count(play, TreasureKey)));
 
