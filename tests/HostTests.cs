@@ -23,14 +23,7 @@ public class HostTests
         return play.Screen().Where(l => l.StartsWith(line)).Select(l => l.Substring(line.Length).Trim('"')).ToList();
     }
 
-    // Console commands typed between F12 and CLOSE: how a test gets its gold and items.
-    static Play Typed(Play play, params string[] commands)
-    {
-        play.Do("key F12");
-        return Command(play, commands).Do("click Canvas/Console/Panel/Close");
-    }
-
-    static Play With(Play play, params int[] ids) { return Typed(play, ids.Select(id => "additem " + id).ToArray()); }
+    static Play With(Play play, params int[] ids) { return play.Console(ids.Select(id => "additem " + id).ToArray()); }
 
     static List<string> SettingsShown(Play play, string panel)
     {
@@ -68,7 +61,7 @@ public class HostTests
     [Fact]
     public void SavesListSelectsLoadsDeletesAndExits()
     {
-        using var play = Typed(Game("a"), "money 7").Do("key Escape", "click Canvas/Pause/Panel/Main/MainMenu");
+        using var play = Game("a").Console("money 7").Do("key Escape", "click Canvas/Pause/Panel/Main/MainMenu");
         play.NewGame("b").Do("key Escape", "click Canvas/Pause/Panel/Main/MainMenu", "click Canvas/Main/Saves");
         Assert.Equal(2, play.Find("Canvas/Saves/List").transform.childCount);
 
@@ -106,7 +99,7 @@ public class HostTests
         Assert.Null(play.Shown("Canvas/Pause/Panel/Main/Continue"));
         Assert.True(day.TimeOfDay > time);
 
-        Typed(play, "money 30").Do("key Escape", "click Canvas/Pause/Panel/Main/Continue");
+        play.Console("money 30").Do("key Escape", "click Canvas/Pause/Panel/Main/Continue");
         Assert.Equal(1, Time.timeScale);
         play.Do("key Escape", "click Canvas/Pause/Panel/Main/MainMenu", "click Canvas/Main/Saves", "click Canvas/Saves/List/0", "click Canvas/Saves/Load", "wait 1");
         Assert.Equal("Canvas/Gold/Amount: \"30\"", play.Shown("Canvas/Gold/Amount"));
@@ -116,7 +109,7 @@ public class HostTests
     public void PauseExitSavesTheGameAndTheSettings()
     {
         string data;
-        using (var play = Typed(Game(), "money 12"))
+        using (var play = Game().Console("money 12"))
         {
             data = play.Data;
             play.Do("key Escape", "click Canvas/Pause/Panel/Main/Settings",
@@ -292,7 +285,7 @@ public class HostTests
     [Fact]
     public void GoldCounterShowsTheSumAndAPopupThatFades()
     {
-        using var play = Typed(Game(), "money 50");
+        using var play = Game().Console("money 50");
         Assert.Equal("Canvas/Gold/Amount: \"50\"", play.Shown("Canvas/Gold/Amount"));
         Assert.Equal("Canvas/Gold/Popups/GoldPlus(Clone): \"50+ GOLD\"", play.Shown("Canvas/Gold/Popups/GoldPlus(Clone)"));
         Assert.Equal(Color.yellow, play.Get<UnityEngine.UI.Text>("Canvas/Gold/Popups/GoldPlus(Clone)").color);

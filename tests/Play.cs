@@ -37,6 +37,30 @@ public sealed class Play : IDisposable
         return Do("click Canvas/Main/NewGame", "type Canvas/NewGame/Name " + name, "click Canvas/NewGame/Start", "wait 1");
     }
 
+    // Console commands typed between F12 and CLOSE: how a test gets its gold and items.
+    public Play Console(params string[] commands)
+    {
+        Do("key F12");
+        foreach (string command in commands) Do("type Canvas/Console/Panel/Input " + command, "click Canvas/Console/Panel/Enter");
+        return Do("click Canvas/Console/Panel/Close");
+    }
+
+    // Out of any use area, to the NPC, F, and these answers in turn.
+    public Play Talk(string npc, params int[] answers)
+    {
+        Do("goto World/Hunting", "goto World/NPCs/" + npc, "key F", "wait 3");
+        foreach (int answer in answers) Do("click Canvas/Dialogue/Panel/Answers/" + answer, "wait 3");
+        return this;
+    }
+
+    // Builds the item in the slot on the build site, shifted three times so that the next one does not stand in the way.
+    public Play Place(string slot, string shift = null)
+    {
+        Do("key " + slot, "goto World/BuildSite 5", "wait 0.3");
+        if (shift != null) Do("key " + shift, "key " + shift, "key " + shift);
+        return Do("key Mouse0", "wait 0.3");
+    }
+
     public List<string> Screen() { return Host.Screen(); }
     public string Shown(string path) { return Screen().FirstOrDefault(l => l.StartsWith(path + ": ")); }
     public GameObject Find(string path) { return Host.Find(path); }

@@ -9,27 +9,6 @@ public class SaveTests
 {
     static readonly string[] Hud = { "Canvas/Inventory/", "Canvas/Gold/Amount", "Canvas/Health/", "Canvas/Buffs/", "Canvas/Level/Exp", "Canvas/Level/Level", "Canvas/Waypoint/" };
 
-    static Play Cheat(Play play, params string[] commands)
-    {
-        play.Do("key F12");
-        foreach (string command in commands) play.Do("type Canvas/Console/Panel/Input " + command, "click Canvas/Console/Panel/Enter");
-        return play.Do("click Canvas/Console/Panel/Close");
-    }
-
-    static Play Talk(Play play, string npc, params int[] answers)
-    {
-        play.Do("goto World/Hunting", "goto World/NPCs/" + npc, "key F", "wait 3");
-        foreach (int answer in answers) play.Do("click Canvas/Dialogue/Panel/Answers/" + answer, "wait 3");
-        return play;
-    }
-
-    static void Place(Play play, string slot, string shift)
-    {
-        play.Do("key " + slot, "goto World/BuildSite 5", "wait 0.3");
-        if (shift != null) play.Do("key " + shift, "key " + shift, "key " + shift);
-        play.Do("key Mouse0", "wait 0.3");
-    }
-
     // The next start of the program on the same data folder, with the first save of the list loaded.
     static Play Reload(string data)
     {
@@ -98,23 +77,23 @@ public class SaveTests
             Assert.True(File.Exists(Path.Combine(data, "save", "kept.save")));
             Assert.Equal(new[] { "OldOak", "Oak(Clone)", "Pine(Clone)" }, Under<Tree>(play.Find("World/Trees").transform).Select(t => t.name));
 
-            Talk(play, "Smith", 0, 0).Do("goto World/Items/Wood(Clone)", "key E", "goto World/Items/Stone(Clone)", "key E",
+            play.Talk("Smith", 0, 0).Do("goto World/Items/Wood(Clone)", "key E", "goto World/Items/Stone(Clone)", "key E",
                 "key J", "click Canvas/Quests/Journal/List/0", "click Canvas/Quests/Details/Complete",
                 "key P", "click Canvas/Perks/Panel/List/Strength", "click Canvas/Perks/Panel/Activate", "key P");
-            Talk(play, "Hunter", 0, 0);
-            Cheat(play, "money 500", "additem 3", "additem 8", "additem 2", "additem 2", "additem 2", "additem 2", "additem 12", "additem 13", "additem 15", "additem 18", "additem 11", "additem 4");
+            play.Talk("Hunter", 0, 0);
+            play.Console("money 500", "additem 3", "additem 8", "additem 2", "additem 2", "additem 2", "additem 2", "additem 12", "additem 13", "additem 15", "additem 18", "additem 11", "additem 4");
             play.Do("key Tab", "rclick Canvas/Inventory/Slots/Slot2", "click Canvas/AnswerPanel/Equip", "key Tab",
                 "goto World/Trade/Altar", "key F", "wait 0.1", "drag Canvas/Enchant/Panel/Inventory/Slot1 Canvas/Enchant/Panel/Cell",
                 "click Canvas/Enchant/Panel/Enchant", "drag Canvas/Enchant/Panel/Cell Canvas/Enchant/Panel/Inventory/Slot1", "click Canvas/Enchant/Panel/Close");
-            Place(play, "Alpha4", "DownArrow");
-            Place(play, "Alpha5", null);
-            Place(play, "Alpha6", "UpArrow");
+            play.Place("Alpha4", "DownArrow");
+            play.Place("Alpha5", null);
+            play.Place("Alpha6", "UpArrow");
             play.Do("goto World/Buildings/SeedBed(Clone) 2", "wait 0.5", "key Alpha7", "key Mouse0", "key Mouse0",
                 "goto World/Buildings/Chest(Clone)", "wait 0.2", "key E", "wait 0.1", "drag Canvas/Chest/Panel/Inventory/Slot3 Canvas/Chest/Panel/Cells/1", "key Escape",
                 "key Alpha1", "goto World/Trees/New/Oak(Clone)/Trunk", "key Mouse0", "wait 1", "key Mouse0", "wait 1", "key Mouse0", "wait 1", "key Mouse0", "wait 3",
                 "key Alpha9", "goto World/Animals/Chicken", "key Mouse0", "wait 0.5", "goto World/Animals/Chicken", "key Mouse0", "wait 3",
                 "key Tab", "rclick Canvas/Inventory/Slots/Slot9", "click Canvas/AnswerPanel/Drop", "key Tab");
-            Cheat(play, "time night");
+            play.Console("time night");
             play.Do("wait 2", "goto World/Buildings/Bed(Clone)/Sleep", "key F", "wait 0.5",
                 "goto World/Treasures/Ruins/Treasure", "wait 0.2", "key E", "wait 0.1", "key Escape");
             play.One<food>().Health = 50;
@@ -156,7 +135,7 @@ public class SaveTests
             play.One<LevelSystem>().NonActivePoints = 3;
             play.Do("key P", "click Canvas/Perks/Panel/List/Toughness", "click Canvas/Perks/Panel/Activate",
                 "click Canvas/Perks/Panel/List/Vitality", "click Canvas/Perks/Panel/Activate", "key P");
-            Cheat(play, "additem 7").Do("key Alpha1", "key Mouse0");
+            play.Console("additem 7").Do("key Alpha1", "key Mouse0");
             Assert.Equal(120, play.One<food>().Health);
             shown = play.Do("key Tab").Shown("Canvas/Inventory/Stats/Hp");
             play.Do("quit");
@@ -170,14 +149,14 @@ public class SaveTests
     public void TalkNeedsOfTheSceneKeepTheirStateAndOneAddedByAnEventComesBackThroughEverySave()
     {
         string data;
-        using (var play = Talk(new Play().NewGame(), "Hunter", 0, 0))
+        using (var play = new Play().NewGame().Talk("Hunter", 0, 0))
         {
             data = play.Data;
             // A talk need added to the hunter's quest, as an Inspector event calling AddTalkQuest would add it.
             QuestTalk trader = ScriptableObject.CreateInstance<QuestTalk>();
             trader.NPCname = "Trader";
             play.One<QuestsManager>().Quests[0].AddTalkQuest(trader);
-            Talk(play, "Smith", 1).Do("quit");
+            play.Talk("Smith", 1).Do("quit");
         }
         for (int start = 0; start < 2; start++)
         {

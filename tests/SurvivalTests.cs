@@ -8,18 +8,6 @@ using static Kit;
 // Issue 6: food and health, energy, temperature, day and night, quests, dialogues, levels and perks.
 public class SurvivalTests
 {
-    static Play Talk(Play play, string npc, params int[] answers)
-    {
-        play.Do("goto World/Hunting", "goto World/NPCs/" + npc, "key F", "wait 3");
-        foreach (int answer in answers) play.Do("click Canvas/Dialogue/Panel/Answers/" + answer, "wait 3");
-        return play;
-    }
-
-    static Play Console(Play play, string command)
-    {
-        return play.Do("key F12", "type Canvas/Console/Panel/Input " + command, "click Canvas/Console/Panel/Enter", "click Canvas/Console/Panel/Close");
-    }
-
     static Play OpenQuest(Play play, int index)
     {
         return play.Do("key J", "click Canvas/Quests/Journal/List/" + index);
@@ -110,7 +98,7 @@ public class SurvivalTests
         using var play = new Play().NewGame();
         food food = play.One<food>();
         foodItem meat = play.Find("Hands/Holder/Meat").GetComponent<foodItem>();
-        for (int i = 0; i < 4; i++) Console(play, "additem 7");
+        for (int i = 0; i < 4; i++) play.Console("additem 7");
         play.Do("key Alpha1", "key Mouse0", "wait 20", "key Mouse0", "wait 15");
         Assert.Equal(5, food.DefenceBuff);
 
@@ -226,7 +214,7 @@ public class SurvivalTests
         Assert.True(sun.transform.forward.y < 0);
         Assert.False(play.Find("World/Stars").activeSelf);
 
-        Console(play, "time night");
+        play.Console("time night");
         play.Do("wait 10");
         Assert.False(day.Day);
         Assert.True(play.Find("World/Stars").activeSelf);
@@ -237,7 +225,7 @@ public class SurvivalTests
         Assert.True(RenderSettings.skybox.GetColor("_Zenith_Color").b < 0.15f);
         Shows(play, "Canvas/Temperature/Value", "\"11°\"");
 
-        Console(play, "time day");
+        play.Console("time day");
         play.Do("wait 10");
         Assert.True(day.Day);
         Assert.False(play.Find("World/Stars").activeSelf);
@@ -254,16 +242,16 @@ public class SurvivalTests
         Assert.Equal("birds", sound.clip.name);
         play.Do("goto World/Locations/Forest", "wait 6");
         Assert.Equal("forest", sound.clip.name);
-        Console(play, "time night");
-        Console(play, "weather sun");
+        play.Console("time night");
+        play.Console("weather sun");
         play.Do("wait 6");
         Assert.Equal("owls", sound.clip.name);
-        Console(play, "weather rain");
+        play.Console("weather rain");
         play.Do("wait 6");
         Assert.Equal("rain", sound.clip.name);
         Assert.True(play.Find("World/Rain").activeSelf);
         play.Do("goto World/Locations/Meadow");
-        Console(play, "weather sun");
+        play.Console("weather sun");
         play.Do("wait 6");
         Assert.Equal("crickets", sound.clip.name);
     }
@@ -274,7 +262,7 @@ public class SurvivalTests
         using var play = new Play().NewGame();
         Weather weather = play.One<Weather>();
         Set(weather, "RainChance", 100);
-        Console(play, "time sunset");
+        play.Console("time sunset");
         play.Do("wait 14");
         Assert.False(play.Find("World/Rain").activeSelf);
         play.Do("wait 2");
@@ -283,7 +271,7 @@ public class SurvivalTests
 
         Set(weather, "RainChance", 0);
         Set(weather, "CloudyChance", 100);
-        Console(play, "time morning");
+        play.Console("time morning");
         play.Do("wait 1");
         Assert.False(play.One<DayCicle>().IsRain);
         Assert.Equal(0.02f, RenderSettings.fogDensity);
@@ -294,7 +282,7 @@ public class SurvivalTests
     public void AQuestFromADialogueIsTrackedInTheJournalAndClaimedForItsRewards()
     {
         using var play = new Play().NewGame();
-        Talk(play, "Hunter", 0, 0);
+        play.Talk("Hunter", 0, 0);
         Assert.Null(play.Shown("Canvas/Dialogue/Panel/Name"));
         Shows(play, "Canvas/Waypoint/Marker/Distance", "\"19m\"");
         play.Do("key J");
@@ -311,7 +299,7 @@ public class SurvivalTests
         play.Do("click Canvas/Quests/Details/Close", "goto World/Items/Meat(Clone)", "key E", "wait 1");
         WaypointManager waypoints = play.One<WaypointManager>();
         Assert.Equal("Hunter", waypoints.waypoints[waypoints.WaypointIndex].name);
-        Talk(play, "Smith", 1);
+        play.Talk("Smith", 1);
         OpenQuest(play, 0);
         Shows(play, "Canvas/Quests/Details/Needs/Talk(Clone)/State", "[quest_done]");
         Assert.Contains("Canvas/Quests/Details/Needs/Need(Clone)/Count: \"COUNT:2/2\"", play.Screen());
@@ -326,7 +314,7 @@ public class SurvivalTests
         play.Do("key J");
         Assert.Null(play.Shown("Canvas/Quests/Journal/List/Quest(Clone)/Name"));
         play.Do("key J");
-        Talk(play, "Hunter", 0);
+        play.Talk("Hunter", 0);
         Shows(play, "Canvas/Dialogue/Panel/Message", "\"Thank you, friend. Take my old bow.\"");
     }
 
@@ -334,13 +322,13 @@ public class SurvivalTests
     public void QuestItemsCountWithTheirOtherIdsAndTheClaimTakesOnlyWhatIsNeededUnlessReturned()
     {
         using var play = new Play().NewGame();
-        Talk(play, "Hunter", 0, 0);
-        Talk(play, "Smith", 1);
+        play.Talk("Hunter", 0, 0);
+        play.Talk("Smith", 1);
         quest meat = play.Find("Managers/Quests/List/Meat for the winter").GetComponent<quest>();
-        Console(play, "additem 7");
+        play.Console("additem 7");
         Assert.False(meat.QuestsItem[0].Accepted);
-        Console(play, "additem 20");
-        Console(play, "additem 20");
+        play.Console("additem 20");
+        play.Console("additem 20");
         Assert.True(meat.QuestsItem[0].Accepted);
         OpenQuest(play, 0);
         Assert.Contains("Canvas/Quests/Details/Needs/Need(Clone)/Count: \"COUNT:1/2\"", play.Screen());
@@ -351,7 +339,7 @@ public class SurvivalTests
         Assert.Equal(GameScene.Carrot, inventory.item[1].id);
         Assert.Equal(1, inventory.item[1].countItem);
 
-        Talk(play, "Smith", 0, 0);
+        play.Talk("Smith", 0, 0);
         play.Find("Managers/Quests/List/Fuel for the forge").GetComponent<quest>().ReturnItems = true;
         play.Do("goto World/Items/Wood(Clone)", "key E", "goto World/Items/Stone(Clone)", "key E");
         OpenQuest(play, 0).Do("click Canvas/Quests/Details/Complete");
@@ -363,8 +351,8 @@ public class SurvivalTests
     public void TheActiveQuestPicksTheWaypointAndItsNeedsMoveItOn()
     {
         using var play = new Play().NewGame();
-        Talk(play, "Hunter", 0, 0);
-        Talk(play, "Smith", 0, 0);
+        play.Talk("Hunter", 0, 0);
+        play.Talk("Smith", 0, 0);
         WaypointManager waypoints = play.One<WaypointManager>();
         Assert.Equal("Woodpile", waypoints.waypoints[waypoints.WaypointIndex].name);
         play.Do("key J", "click Canvas/Quests/Journal/List/0/Active");
@@ -395,9 +383,9 @@ public class SurvivalTests
         play.Do("click Canvas/Dialogue/Panel/Answers/1");
         Assert.Null(play.Shown("Canvas/Dialogue/Panel/Name"));
 
-        Talk(play, "Smith", 0, 0);
+        play.Talk("Smith", 0, 0);
         Assert.Equal("Fuel for the forge", play.One<QuestsManager>().Quests[0].QuestName);
-        Talk(play, "Smith", 0);
+        play.Talk("Smith", 0);
         Shows(play, "Canvas/Dialogue/Panel/Message", "\"The forge is cold without the logs.\"");
         Shows(play, "Canvas/Dialogue/Panel/Answers/Answer(Clone)", "[answer] RGBA(1.000, 1.000, 1.000, 0.500)");
         play.Do("click Canvas/Dialogue/Panel/Answers/0");
@@ -414,16 +402,16 @@ public class SurvivalTests
         using (var play = new Play().NewGame("kept"))
         {
             data = play.Data;
-            Talk(play, "Hunter", 0, 0);
+            play.Talk("Hunter", 0, 0);
             play.Do("quit");
         }
         using (var play = new Play(data))
         {
             play.Do("click Canvas/Main/Saves", "click Canvas/Saves/List/0", "click Canvas/Saves/Load", "wait 1");
-            Talk(play, "Hunter", 0);
+            play.Talk("Hunter", 0);
             Shows(play, "Canvas/Dialogue/Panel/Message", "\"Did you bring the meat? Your journal (J) shows what is missing.\"");
             play.Do("key Escape");
-            Talk(play, "Smith");
+            play.Talk("Smith");
             Assert.Equal("The hunter sent me", Answer(play, 1));
             play.Do("click Canvas/Dialogue/Panel/Answers/1");
             Assert.Null(play.Shown("Canvas/Dialogue/Panel/Name"));
@@ -435,7 +423,7 @@ public class SurvivalTests
     public void QuestExpLevelsUpAndTheNewPointActivatesAPerk()
     {
         using var play = new Play().NewGame();
-        Talk(play, "Smith", 0, 0);
+        play.Talk("Smith", 0, 0);
         play.Do("goto World/Items/Wood(Clone)", "key E", "goto World/Items/Stone(Clone)", "key E");
         OpenQuest(play, 0).Do("click Canvas/Quests/Details/Complete");
         Shows(play, "Canvas/Level/Level", "\"lvl - 2\"");

@@ -10,15 +10,8 @@ public class ToolsTests
     static Play Start(params int[] items)
     {
         var play = new Play().NewGame();
-        Console(play, items.Select(id => "additem " + id).ToArray());
+        play.Console(items.Select(id => "additem " + id).ToArray());
         return play;
-    }
-
-    static void Console(Play play, params string[] commands)
-    {
-        play.Do("key F12");
-        foreach (string command in commands) play.Do("type Canvas/Console/Panel/Input " + command, "click Canvas/Console/Panel/Enter");
-        play.Do("click Canvas/Console/Panel/Close");
     }
 
     static int Count(string name) { return Engine.Roots.Count(r => r.name == name); }
@@ -26,14 +19,6 @@ public class ToolsTests
     static float Health(Play play, string mob) { return play.Get<Mob>(mob).Health; }
 
     static float Distance(Play play, string a, string b) { return Vector3.Distance(play.Find(a).transform.position, play.Find(b).transform.position); }
-
-    // Builds the item in the slot on the build site, shifted along x so that the next one does not stand in the way.
-    static void Place(Play play, string slot, string shift = null)
-    {
-        play.Do("key " + slot, "goto World/BuildSite 5", "wait 0.3");
-        if (shift != null) play.Do("key " + shift, "key " + shift, "key " + shift);
-        play.Do("key Mouse0", "wait 0.3");
-    }
 
     [Fact]
     public void AxeChopsATreeThatFallsAndDropsWood()
@@ -113,7 +98,7 @@ public class ToolsTests
         Assert.Equal(40, Health(play, "World/Animals/Boar"));
         Assert.Equal("Canvas/Hotbar/Slots/Slot1/Durability: 40/40", play.Shown("Canvas/Hotbar/Slots/Slot1/Durability"));
 
-        Console(play, "additem 6", "additem 6");
+        play.Console("additem 6", "additem 6");
         play.Do("hold Mouse1", "wait 1", "key Mouse0", "release Mouse1");
         Assert.Equal(1, Count("FlyingArrow(Clone)"));
         play.Do("wait 1");
@@ -133,7 +118,7 @@ public class ToolsTests
         play.Do("goto World/EnemySpawns/Fort 30", "wait 10");
         Assert.Equal(fort.transform.position, fort.SpawnedEnemy.transform.position);
         Assert.Null(camp.SpawnedEnemy);
-        Console(play, "time night");
+        play.Console("time night");
         play.Do("wait 1");
         Assert.NotNull(camp.SpawnedEnemy);
     }
@@ -142,7 +127,7 @@ public class ToolsTests
     public void AnEnemyChasesAndHitsThePlayerDiesForExpAndDropsAndRespawnsLater()
     {
         using var play = Start(GameScene.Sword);
-        Console(play, "time night");
+        play.Console("time night");
         play.Do("wait 1", "key Alpha1", "goto Bandit(Clone) 5", "wait 3");
         Assert.True(Distance(play, "Bandit(Clone)", "Player") < 2.5f);
         Assert.True(play.One<food>().Health < 100);
@@ -161,8 +146,8 @@ public class ToolsTests
     public void ARaidSendsTheNightsEnemiesToTheBed()
     {
         using var play = Start(GameScene.BedItem);
-        Place(play, "Alpha1");
-        Console(play, "time night");
+        play.Place("Alpha1");
+        play.Console("time night");
         play.Do("goto World/Buildings/Bed(Clone)/Sleep", "key F", "wait 1");
         var bed = play.Get<building>("World/Buildings/Bed(Clone)");
         var raid = play.One<EnemyRaid>();
@@ -193,7 +178,7 @@ public class ToolsTests
         Wolf leader = null;
         for (int i = 0; i < 10 && leader == null; i++)
         {
-            Console(play, "spawn 1");
+            play.Console("spawn 1");
             play.Do("wait 1.5");
             leader = Object.FindObjectsOfType<Wolf>().FirstOrDefault(w => w.Leader && w.ThisPack.Wolfs.Count > 1);
         }
@@ -219,7 +204,7 @@ public class ToolsTests
         Assert.True(Distance(play, "World/Animals/Boar", "Player") < 2);
         Assert.True(play.One<food>().Health < 100);
 
-        Console(play, "spawn 3");
+        play.Console("spawn 3");
         Vector3 deer = play.Find("Deer(Clone)").transform.position;
         play.Do("goto Deer(Clone)", "key Mouse0", "wait 5");
         Assert.Equal(10, play.One<LevelSystem>().Exp);
@@ -283,8 +268,8 @@ public class ToolsTests
     public void AChestBuildingDropsItsContentsWhenTakenDownOrBroken()
     {
         using var play = Start(GameScene.ChestItem, GameScene.ChestItem);
-        Place(play, "Alpha1", "DownArrow");
-        Place(play, "Alpha1", "UpArrow");
+        play.Place("Alpha1", "DownArrow");
+        play.Place("Alpha1", "UpArrow");
         Create[] chests = Object.FindObjectsOfType<Create>().Where(c => c.GetComponentInParent<building>() != null).ToArray();
         foreach (Create chest in chests)
         {
@@ -304,12 +289,12 @@ public class ToolsTests
     public void TheBedSleepsOnlyAtNightAndThePlayerRespawnsThereLeavingItsItems()
     {
         using var play = Start(GameScene.BedItem, GameScene.Axe);
-        Place(play, "Alpha1");
+        play.Place("Alpha1");
         play.Do("goto World/Buildings/Bed(Clone)/Sleep");
         Assert.Equal("Canvas/UsePrompt/Name: \"Sleep\"", play.Shown("Canvas/UsePrompt/Name"));
         play.Do("key F");
         Assert.Equal("Canvas/ErrorPanel/Panel/Description: \"Спать можно только ночью\"", play.Shown("Canvas/ErrorPanel/Panel/Description"));
-        Console(play, "time night");
+        play.Console("time night");
         play.Do("wait 2", "key F");
         Assert.Equal(0.1f, play.One<DayCicle>().TimeOfDay, 2);
 
@@ -326,9 +311,9 @@ public class ToolsTests
     public void ADoorOpensAWorkstationBecomesUsableAndASaplingGrowsIntoATree()
     {
         using var play = Start(GameScene.DoorItem, GameScene.WorkstationItem, GameScene.Sapling);
-        Place(play, "Alpha1", "DownArrow");
-        Place(play, "Alpha2", "UpArrow");
-        Place(play, "Alpha3");
+        play.Place("Alpha1", "DownArrow");
+        play.Place("Alpha2", "UpArrow");
+        play.Place("Alpha3");
         play.Do("goto World/Buildings/Door(Clone) 2", "wait 0.2", "key E");
         Assert.True(play.Get<Animator>("World/Buildings/Door(Clone)").GetBool("Open"));
         play.Do("key E");
@@ -347,7 +332,7 @@ public class ToolsTests
     public void ASeedBedGrowsACropWithWaterAndFertilizer()
     {
         using var play = Start(GameScene.SeedBed, GameScene.WateringCan, GameScene.FertilizerBag);
-        Place(play, "Alpha1");
+        play.Place("Alpha1");
         play.Do("goto World/Buildings/SeedBed(Clone) 2", "wait 3");
         var plant = play.Get<Plant>("World/Buildings/SeedBed(Clone)");
         Assert.Equal(0, plant.GrowthTime);

@@ -10,14 +10,6 @@ public class TradeTests
     static int Count(Play play, int id) { return play.One<Inventory>().item.Where(i => i.id == id).Sum(i => i.countItem); }
     static int Money(Play play) { return play.One<Inventory>().money; }
 
-    // Console commands typed one after another (F12 opens and closes it).
-    static Play Cheat(Play play, params string[] commands)
-    {
-        play.Do("key F12");
-        foreach (string command in commands) play.Do("type Canvas/Console/Panel/Input " + command, "click Canvas/Console/Panel/Enter");
-        return play.Do("key F12");
-    }
-
     static string[] Times(int n, string command) { return Enumerable.Repeat(command, n).ToArray(); }
 
     static Play PickWoodAndStone(Play play)
@@ -52,7 +44,7 @@ public class TradeTests
     [Fact]
     public void CraftingCountsAlternativesKeepsToolNeedsAndRefusesTooFew()
     {
-        using var play = Cheat(new Play().NewGame(), "additem 7", "additem 7", "additem 3", "additem 1", "additem 1");
+        using var play = new Play().NewGame().Console("additem 7", "additem 7", "additem 3", "additem 1", "additem 1");
         play.Do("key C", "click Canvas/Crafting/Panel/Recipes/1", "click Canvas/Crafting/Panel/Craft", "wait 1.2", "key Escape");
         Assert.Equal((0, 1), (Count(play, Meat), Count(play, FertilizerBag)));
 
@@ -90,7 +82,7 @@ public class TradeTests
         using var play = PickWoodAndStone(new Play().NewGame());
         Inventory inventory = play.One<Inventory>();
         play.Do("goto World/Trade/Chest", "wait 0.2", "key E", "wait 0.1", "drag Canvas/Chest/Panel/Inventory/Slot1 Canvas/Chest/Panel/Cells/0", "key Escape");
-        Cheat(play, "additem 1");
+        play.Console("additem 1");
         play.Do("key E", "wait 0.1", "drag Canvas/Chest/Panel/Inventory/Slot1 Canvas/Chest/Panel/Cells/0", "drag Canvas/Chest/Panel/Inventory/Slot2 Canvas/Chest/Panel/Cells/0");
         Create chest = play.Find("World/Trade/Chest/Storage").GetComponent<Create>();
         Assert.Equal((Wood, 4, Stone), (chest.items[0].id, chest.items[0].countItem, inventory.item[1].id));
@@ -98,7 +90,7 @@ public class TradeTests
         Assert.Equal((Wood, Stone), (chest.items[0].id, inventory.item[1].id));
 
         play.Do("goto World/Trade/Market", "key F", "wait 0.1", "drag Canvas/Sell/Panel/Inventory/Slot2 Canvas/Sell/Panel/Cells/Cell1");
-        Cheat(play.Do("key Escape"), "additem 1");
+        play.Do("key Escape").Console("additem 1");
         play.Do("key F", "wait 0.1", "drag Canvas/Sell/Panel/Inventory/Slot1 Canvas/Sell/Panel/Cells/Cell1", "drag Canvas/Sell/Panel/Cells/Cell1 Canvas/Sell/Panel/Inventory/Slot1");
         Assert.Equal((Stone, Wood), (play.One<sell>().items[0].id, inventory.item[0].id));
         Assert.Equal("Canvas/Sell/Panel/Gold: \"Gold:+3\"", play.Shown("Canvas/Sell/Panel/Gold"));
@@ -113,7 +105,7 @@ public class TradeTests
         Assert.False(play.Find("Canvas/Chest/Panel").activeSelf);
         Assert.False(treasure.GetComponent<Treasure>().Open);
 
-        Cheat(play, "additem 11", "additem 11");
+        play.Console("additem 11", "additem 11");
         play.Do("key E", "wait 0.1");
         Assert.True(play.Find("Canvas/Chest/Panel").activeSelf);
         Assert.Equal(1, Count(play, TreasureKey));
@@ -127,7 +119,7 @@ public class TradeTests
     [Fact]
     public void ShopSellsItsGoodsForGold()
     {
-        using var play = Cheat(new Play().NewGame(), "money 50");
+        using var play = new Play().NewGame().Console("money 50");
         play.Do("goto World/Trade/Trader", "key F", "wait 0.1");
         Assert.Equal(5, play.Find("Canvas/Shop/Panel/Goods").transform.childCount);
         Assert.Equal(new[] { "Key", "Opens a treasure chest", "COST:40 GOLD" }, new[] { "Name", "Description", "Cost" }.Select(t => play.Get<Text>("Canvas/Shop/Panel/Goods/3/" + t).text));
@@ -166,7 +158,7 @@ public class TradeTests
     [Fact]
     public void RepairStationRepairsAWornItemForGold()
     {
-        using var play = Cheat(new Play().NewGame().Do("goto World/Items/WornAxe", "key E"), "money 20");
+        using var play = new Play().NewGame().Do("goto World/Items/WornAxe", "key E").Console("money 20");
         play.Do("goto World/Trade/Anvil", "key F", "wait 0.1", "drag Canvas/Repair/Panel/Inventory/Slot1 Canvas/Repair/Panel/Cell");
         Assert.Equal("Canvas/Repair/Panel/Cell/Durability: 20/50", play.Shown("Canvas/Repair/Panel/Cell/Durability"));
         Assert.Equal("Canvas/Repair/Panel/Cost: \"15\"", play.Shown("Canvas/Repair/Panel/Cost"));
@@ -182,7 +174,7 @@ public class TradeTests
     [Fact]
     public void EnchantingRaisesTheLevelForItsCostUpToTheLast()
     {
-        using var play = Cheat(new Play().NewGame(), new[] { "money 70", "additem 3" }.Concat(Times(10, "additem 2")).Concat(Times(6, "additem 1")).ToArray());
+        using var play = new Play().NewGame().Console(new[] { "money 70", "additem 3" }.Concat(Times(10, "additem 2")).Concat(Times(6, "additem 1")).ToArray());
         play.Do("goto World/Trade/Altar", "key F", "wait 0.1", "drag Canvas/Enchant/Panel/Inventory/Slot1 Canvas/Enchant/Panel/Cell");
         Assert.Equal("Canvas/Enchant/Panel/Cell/Level: [enchant_0]", play.Shown("Canvas/Enchant/Panel/Cell/Level"));
         Assert.Equal(new[] { "Canvas/Enchant/Panel/Cost/Item1: [stone]", "Canvas/Enchant/Panel/Cost/Item1/Count: \"2\"", "Canvas/Enchant/Panel/Cost/Gold: \"10\"" },
@@ -212,7 +204,7 @@ public class TradeTests
 
         // A goto jumps from one use area into the next in one frame, and useScript forgets the area on any exit: step out first.
 
-        Cheat(play, "money 10", "additem 5");
+        play.Console("money 10", "additem 5");
         play.Do("goto World/Trade", "goto World/Trade/Altar", "key F", "wait 0.1", "drag Canvas/Enchant/Panel/Inventory/Slot4 Canvas/Enchant/Panel/Cell");
         Assert.False(play.One<MainSpell>().SpellCell.InsertedItem);
         play.Do("drag Canvas/Enchant/Panel/Inventory/Slot1 Canvas/Enchant/Panel/Cell", "click Canvas/Enchant/Panel/Enchant");
@@ -222,7 +214,7 @@ public class TradeTests
     [Fact]
     public void ArmourChangesDefenceTemperatureAndIconsAndOneOfAKindIsWorn()
     {
-        using var play = Cheat(new Play().NewGame(), "additem 8", "additem 9", "additem 8");
+        using var play = new Play().NewGame().Console("additem 8", "additem 9", "additem 8");
         Temperature temperature = play.One<Temperature>();
         float min = temperature.MinTemperature, max = temperature.MaxTemperature;
         play.Do("key Tab", "rclick Canvas/Inventory/Slots/Slot1", "click Canvas/AnswerPanel/Equip", "rclick Canvas/Inventory/Slots/Slot2", "click Canvas/AnswerPanel/Equip");
