@@ -214,11 +214,12 @@ public class TradeTests
     [Fact]
     public void ArmourChangesDefenceTemperatureAndIconsAndOneOfAKindIsWorn()
     {
-        using var play = new Play().NewGame().Console("additem 8", "additem 9", "additem 8");
+        using var play = new Play().NewGame().Console("additem 8", "additem 9", "additem 8", "additem 7", "additem 7");
         Temperature temperature = play.One<Temperature>();
         float min = temperature.MinTemperature, max = temperature.MaxTemperature;
-        play.Do("key Tab", "rclick Canvas/Inventory/Slots/Slot1", "click Canvas/AnswerPanel/Equip", "rclick Canvas/Inventory/Slots/Slot2", "click Canvas/AnswerPanel/Equip");
-        Assert.Equal("Canvas/Inventory/Stats/Defence: \"DEF:6\"", play.Shown("Canvas/Inventory/Stats/Defence"));
+        // The DEF text is armour, food buff (meat: +5) and perks on every path: eat, equip, unequip, open, buff run out.
+        play.Do("key Alpha4", "key Mouse0", "key Tab", "rclick Canvas/Inventory/Slots/Slot1", "click Canvas/AnswerPanel/Equip", "rclick Canvas/Inventory/Slots/Slot2", "click Canvas/AnswerPanel/Equip");
+        Assert.Equal("Canvas/Inventory/Stats/Defence: \"DEF:11\"", play.Shown("Canvas/Inventory/Stats/Defence"));
         Assert.Equal((min - 8, max + 2), (temperature.MinTemperature, temperature.MaxTemperature));
         Assert.Equal("Canvas/Inventory/Armor/Helmet: [helmet_worn]", play.Shown("Canvas/Inventory/Armor/Helmet"));
         Assert.Equal("Canvas/Inventory/Armor/Top: [jacket_worn]", play.Shown("Canvas/Inventory/Armor/Top"));
@@ -226,9 +227,18 @@ public class TradeTests
         play.Do("rclick Canvas/Inventory/Slots/Slot2");
         Assert.Equal("UNEQUIP", play.Get<Text>("Canvas/AnswerPanel/Equip/EquipText").text);
         play.Do("click Canvas/AnswerPanel/Equip");
-        Assert.Equal("Canvas/Inventory/Stats/Defence: \"DEF:2\"", play.Shown("Canvas/Inventory/Stats/Defence"));
+        Assert.Equal("Canvas/Inventory/Stats/Defence: \"DEF:7\"", play.Shown("Canvas/Inventory/Stats/Defence"));
         Assert.Equal((min - 3, max), (temperature.MinTemperature, temperature.MaxTemperature));
         Assert.Equal(0, play.Get<Image>("Canvas/Inventory/Armor/Top").color.a);
+
+        food food = play.One<food>();
+        food.Health = 50;
+        play.Do("key Tab", "key Alpha4", "key Mouse0", "key Tab");
+        Assert.Equal("Canvas/Inventory/Stats/Defence: \"DEF:7\"", play.Shown("Canvas/Inventory/Stats/Defence"));
+        food.TakeDamage(10);
+        Assert.Equal(67, food.Health);
+        play.Do("wait 31");
+        Assert.Equal("Canvas/Inventory/Stats/Defence: \"DEF:2\"", play.Shown("Canvas/Inventory/Stats/Defence"));
 
         play.Do("rclick Canvas/Inventory/Slots/Slot3", "click Canvas/AnswerPanel/Equip");
         Assert.False(play.One<Inventory>().item[2].Equiped);

@@ -13,7 +13,7 @@ public class foodUI : MonoBehaviour
     }
     public void DisplayDefenceText(int defence)
     {
-        DefenceText.text = "DEF:" + (defence+FindObjectOfType<Statistic>().DefenceBuff).ToString();
+        DefenceText.text = "DEF:" + (defence+FindObjectOfType<food>().DefenceBuff + FindObjectOfType<Statistic>().DefenceBuff).ToString();
     }
     public void DisplayAttackText(int attack)
     {

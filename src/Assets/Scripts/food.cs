@@ -131,7 +131,7 @@ public class food : MonoBehaviour
                 BuffChange();
             }
             FUI.DisplayAttackText(attackBuff);
-            FUI.DisplayDefenceText(defenceBuff);
+            FUI.DisplayDefenceText((int)Defence);
         }
 	}
     
@@ -255,6 +255,7 @@ public class food : MonoBehaviour
                     CurrBuffs[i].NowTime = 0;
                     CurrBuffs.RemoveAt(i);
                     BuffChange();
+                    DisplayBuffsInven();
                     BUI.ShowBuffs(CurrBuffs);
                 }
             }
@@ -327,7 +328,7 @@ public class food : MonoBehaviour
     public void DisplayBuffsInven()
     {
         FUI.DisplayAttackText(attackBuff);
-        FUI.DisplayDefenceText((int)(defenceBuff+Defence));
+        FUI.DisplayDefenceText((int)Defence);
         FUI.DisplayHpText((int)Health);
     }
 }

@@ -29,7 +29,7 @@ public class FoodData
         CurrFood.HealthCheck();
         CurrFood.BuffChange();
         CurrFood.FUI.DisplayAttackText(CurrFood.AttackBuff);
-        CurrFood.FUI.DisplayDefenceText((int)(CurrFood.DefenceBuff + CurrFood.Defence));
+        CurrFood.FUI.DisplayDefenceText((int)CurrFood.Defence);
         CurrFood.FUI.DisplayHpText((int)(CurrFood.HpBuff + CurrFood.Health));
         return CurrFood;
     }
