@@ -4,25 +4,14 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using static Kit;
-using Object = UnityEngine.Object;
 
-// Issue 6: the meat in hand, the locations' temperature and sounds, the perks, the quests, the NPCs and their dialogues.
+// Issue 6: the food in hand, the locations' temperature and sounds, the perks, the quests, the NPCs and their dialogues.
 public partial class GameScene
 {
     partial void BuildSurvival()
     {
-        GameObject meat = HandObject("Meat", Meat);
-        Add<foodItem>(meat, f =>
-        {
-            f.id = Meat;
-            f.EatClip = Clip("eat");
-            f.HpPlus = 20;
-            f.FoodPlus = 30;
-            f.FoodBuff = new buffs { buffType = FoodBuffs.DefenceBuff, BuffLvl = 1, Value = 5, useTime = 30 };
-        });
-        GameObject meatInWorld = Object.Instantiate(Item(Meat).gameObject, ItemsInWorld);
-        meatInWorld.transform.position = new Vector3(-35, 0.25f, -5);
-        meatInWorld.GetComponent<Item>().countItem = 2;
+        FoodInHand("Meat", Meat, 20, 30, new buffs { buffType = FoodBuffs.DefenceBuff, BuffLvl = 1, Value = 5, useTime = 30 });
+        FoodInHand("Berries", Berries, 5, 10, new buffs { buffType = FoodBuffs.MaxEnergyBuff, BuffLvl = 1, Value = 20, useTime = 60 });
 
         Transform places = Obj("Locations", World.transform).transform;
         Location(places, "Meadow", -30, 20, "birds", "crickets");
@@ -37,6 +26,12 @@ public partial class GameScene
         BuildQuestUI();
         BuildDialogueUI();
         BuildNpcs();
+    }
+
+    // A food's hand object: Mouse0 eats the one in hand.
+    void FoodInHand(string name, int itemId, int hp, int food, buffs buff)
+    {
+        Add<foodItem>(HandObject(name, itemId), f => { f.id = itemId; f.EatClip = Clip("eat"); f.HpPlus = hp; f.FoodPlus = food; f.FoodBuff = buff; });
     }
 
     // A location: entering its trigger sets the location temperature and the world's day and night sounds.

@@ -196,7 +196,7 @@ public partial class GameScene
         GameObject workstation = BuildingPrefab(prefabs, "Workstation", 2, WorkstationItem, new Vector3(1.5f, 1, 1));
         useArea work = UseArea(workstation.transform, "Workstation", 1.5f);
         Add<WorkStationBuild>(work.gameObject);
-        UnityEventTools.AddPersistentListener(work.AreaEvent, Add<workstation>(work.gameObject).OpenWorkstation);
+        UnityEventTools.AddPersistentListener(work.AreaEvent, Add<workstation>(work.gameObject, w => w.recipe = Workstation.recipe).OpenWorkstation);
 
         GameObject seedBed = BuildingPrefab(prefabs, "SeedBed", 3, SeedBed, new Vector3(1, 0.3f, 1));
         Transform crop = Obj("Crop", seedBed.transform).transform;

@@ -4,7 +4,6 @@ using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.UI;
 using static Kit;
-using Object = UnityEngine.Object;
 
 // Crafting, chests and the treasure chest, the trader, the sell, repair and enchanting stations, and the armour.
 public partial class GameScene
@@ -235,10 +234,6 @@ public partial class GameScene
         useArea area = UseArea("Anvil", trade, new Vector3(20, 1, 18), "Repair");
         RepairStation anvil = Add<RepairStation>(area.gameObject, s => { s.AcceptedId = new[] { Axe, Sword, Bow }; s.CostRepair = new[] { 0.5f, 1, 0.5f }; });
         UnityEventTools.AddPersistentListener(area.AreaEvent, anvil.OpenRepair);
-        GameObject worn = Object.Instantiate(Item(Axe).gameObject, ItemsInWorld);
-        worn.name = "WornAxe";
-        worn.transform.position = new Vector3(17, 0.25f, 18);
-        worn.GetComponent<Item>().itemDmg.Damage = 20;
     }
 
     static SpellItem Enchant(SpellType type, float buff)

@@ -16,7 +16,7 @@ public partial class GameScene
     // The item catalogue: child N-1 of Inventory.PrefabsParent is the item with id N.
     public const int Wood = 1, Stone = 2, Axe = 3, Sword = 4, Bow = 5, Arrow = 6, Meat = 7, Helmet = 8, Top = 9, Trousers = 10,
         TreasureKey = 11, BedItem = 12, ChestItem = 13, WorkstationItem = 14, SeedBed = 15, Sapling = 16, DoorItem = 17,
-        WateringCan = 18, FertilizerBag = 19, Carrot = 20;
+        WateringCan = 18, FertilizerBag = 19, Carrot = 20, Berries = 21;
 
     public GameObject World, Prefabs, Canvas, Managers, Player;
     public Transform Holder;
@@ -56,6 +56,7 @@ public partial class GameScene
         scene.BuildTrade();
         scene.BuildSurvival();
         scene.BuildTools();
+        scene.BuildItemsInWorld();
         scene.BuildSave();
     }
 
@@ -336,18 +337,30 @@ public partial class GameScene
         CatalogueItem(items, WateringCan, "Watering can", "Waters a seed bed", 8, false, 10);
         CatalogueItem(items, FertilizerBag, "Fertilizer", "Makes plants grow faster", 6, false, 5);
         CatalogueItem(items, Carrot, "Carrot", "A fresh crop", 4, true);
+        CatalogueItem(items, Berries, "Berries", "Restores food and energy", 3, true);
+    }
+
+    // The items lying in the world: copies of the catalogue items once their hand objects and enchantments are wired.
+    void BuildItemsInWorld()
+    {
         WorldItem(Stone, new Vector3(0, 0.25f, 3));
         WorldItem(Wood, new Vector3(2, 0.25f, 3), 3);
         WorldItem(Axe, new Vector3(4, 0.25f, 3));
         WorldItem(Axe, new Vector3(6, 0.25f, 3));
         WorldItem(Stone, new Vector3(-2, 0.25f, 3));
+        Item worn = WorldItem(Axe, new Vector3(17, 0.25f, 18));
+        worn.name = "WornAxe";
+        worn.itemDmg.Damage = 20;
+        WorldItem(Meat, new Vector3(-35, 0.25f, -5), 2);
+        WorldItem(Berries, new Vector3(-35, 0.25f, 5), 2);
     }
 
-    void WorldItem(int id, Vector3 position, int count = 1)
+    Item WorldItem(int id, Vector3 position, int count = 1)
     {
-        GameObject go = Object.Instantiate(Item(id).gameObject, ItemsInWorld);
-        go.transform.position = position;
-        go.GetComponent<Item>().countItem = count;
+        Item item = Object.Instantiate(Item(id).gameObject, ItemsInWorld).GetComponent<Item>();
+        item.transform.position = position;
+        item.countItem = count;
+        return item;
     }
 
     void BuildManagers()

@@ -220,22 +220,25 @@ public class HostTests
     [Fact]
     public void AnswerPanelEquipsAndUnequipsFiringTheItemEvents()
     {
-        using var play = With(Game(), GameScene.Sword);
-        Item sword = play.One<Inventory>().item[0];
+        // The axe lying in the world: its copy fires the catalogue axe's events, which show it in hand.
+        using var play = Game().Do("goto World/Items/Axe(Clone)", "key E");
+        Item axe = play.One<Inventory>().item[0];
         var fired = new List<string>();
-        sword.LeftEvent.AddListener(() => fired.Add("left"));
-        sword.RightEvent.AddListener(() => fired.Add("right"));
+        axe.LeftEvent.AddListener(() => fired.Add("left"));
+        axe.RightEvent.AddListener(() => fired.Add("right"));
 
         play.Do("key Tab", "rclick " + Slots + "1");
         Assert.Equal("Canvas/AnswerPanel/Equip/EquipText: \"EQUIP\"", play.Shown(Answer + "Equip/EquipText"));
         play.Do("click " + Answer + "Equip");
         Assert.NotNull(play.Shown(Slots + "1/Equipped"));
         Assert.Null(play.Shown(Answer + "Equip"));
+        Assert.True(play.Find("Hands/Holder/Axe").activeSelf);
 
         play.Do("rclick " + Slots + "1");
         Assert.Equal("Canvas/AnswerPanel/Equip/EquipText: \"UNEQUIP\"", play.Shown(Answer + "Equip/EquipText"));
         play.Do("click " + Answer + "Equip");
         Assert.Null(play.Shown(Slots + "1/Equipped"));
+        Assert.False(play.Find("Hands/Holder/Axe").activeSelf);
         Assert.Equal(new[] { "left", "right" }, fired);
 
         play.Do("rclick " + Slots + "2");
@@ -335,7 +338,7 @@ public class HostTests
     {
         using var play = Game();
         play.Do("key F12");
-        Command(play, "additem 0", "additem 21", "additem", "time noon", "weather snow", "spawn 6", "fly", "");
+        Command(play, "additem 0", "additem 22", "additem", "time noon", "weather snow", "spawn 6", "fly", "");
         Assert.Equal(new[] { "No id", "No id", "Non command", "No index", "No index", "No id", "Non command" }, ConsoleLines(play));
         Assert.All(play.One<Inventory>().item, i => Assert.Equal(0, i.id));
 

@@ -126,6 +126,11 @@ public class SurvivalTests
         Assert.NotNull(play.Shown("Canvas/Energy"));
         play.Do("wait 6");
         Assert.Null(play.Shown("Canvas/Energy"));
+
+        // Berries: +10 food and a +20 energy buff raise the energy walking refills to.
+        play.Do("goto World/Items/Berries(Clone)", "key E", "key Alpha1", "key Mouse0", "wait 1");
+        Shows(play, "Canvas/Buffs/Buff(Clone)/Icon", "[buff_energy]");
+        Assert.EndsWith("/78\"", play.Shown("Canvas/Energy/Text"));
     }
 
     [Fact]

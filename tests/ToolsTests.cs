@@ -23,7 +23,7 @@ public class ToolsTests
     [Fact]
     public void AxeChopsATreeThatFallsAndDropsWood()
     {
-        using var play = Start(GameScene.Axe);
+        using var play = new Play().NewGame().Do("goto World/Items/Axe(Clone)", "key E");
         play.Do("key Alpha1", "goto World/Trees/New/Oak(Clone)/Trunk");
         Assert.Equal("Canvas/TreeTooltip/Name: \"Oak\"", play.Shown("Canvas/TreeTooltip/Name"));
         Assert.Equal("Canvas/TreeTooltip/Hp: \"100HP/100.0HP\"", play.Shown("Canvas/TreeTooltip/Hp"));
@@ -319,8 +319,11 @@ public class ToolsTests
         play.Do("key E");
         Assert.False(play.Get<Animator>("World/Buildings/Door(Clone)").GetBool("Open"));
 
+        play.Console("additem 1", "additem 1", "additem 1", "additem 2", "additem 2");
         play.Do("goto World/Buildings/Workstation(Clone)/Workstation 1", "wait 1");
         Assert.Equal("Canvas/UsePrompt/Name: \"Workstation\"", play.Shown("Canvas/UsePrompt/Name"));
+        play.Do("key F", "click Canvas/Crafting/Panel/Recipes/0", "click Canvas/Crafting/Panel/Craft", "wait 2.2", "key Escape");
+        Assert.Equal(GameScene.Axe, play.One<Inventory>().item.Single(i => i.id != 0).id);
 
         int trees = play.Find("World/Trees/New").transform.childCount;
         play.Do("wait 30");

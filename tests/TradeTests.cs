@@ -174,7 +174,7 @@ public class TradeTests
     [Fact]
     public void EnchantingRaisesTheLevelForItsCostUpToTheLast()
     {
-        using var play = new Play().NewGame().Console(new[] { "money 70", "additem 3" }.Concat(Times(10, "additem 2")).Concat(Times(6, "additem 1")).ToArray());
+        using var play = new Play().NewGame().Do("goto World/Items/WornAxe", "key E").Console(new[] { "money 70" }.Concat(Times(10, "additem 2")).Concat(Times(6, "additem 1")).ToArray());
         play.Do("goto World/Trade/Altar", "key F", "wait 0.1", "drag Canvas/Enchant/Panel/Inventory/Slot1 Canvas/Enchant/Panel/Cell");
         Assert.Equal("Canvas/Enchant/Panel/Cell/Level: [enchant_0]", play.Shown("Canvas/Enchant/Panel/Cell/Level"));
         Assert.Equal(new[] { "Canvas/Enchant/Panel/Cost/Item1: [stone]", "Canvas/Enchant/Panel/Cost/Item1/Count: \"2\"", "Canvas/Enchant/Panel/Cost/Gold: \"10\"" },
@@ -189,7 +189,7 @@ public class TradeTests
 
         play.Do("drag Canvas/Enchant/Panel/Cell Canvas/Enchant/Panel/Inventory/Slot1", "click Canvas/Enchant/Panel/Close");
         Item axe = play.One<Inventory>().item[0];
-        Assert.Equal((GameScene.Axe, 3, 70, 70), (axe.id, axe.spells.SpellLevel, axe.itemDmg.Damage, axe.itemDmg.MaxDamage));
+        Assert.Equal((GameScene.Axe, 3, 40, 70), (axe.id, axe.spells.SpellLevel, axe.itemDmg.Damage, axe.itemDmg.MaxDamage));
     }
 
     [Fact]
