@@ -11,7 +11,6 @@ namespace UnityEngine.AI
         bool hasDestination;
         Vector3 m_Velocity;
 
-        public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
         public Vector3 velocity { get { return isActiveAndEnabled ? m_Velocity : new Vector3(0, 0, 0); } }
 
         public bool SetDestination(Vector3 target)

@@ -87,7 +87,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
-        public T GetComponentInChildren<T>() { return transform.FindInChildren<T>(); }
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
@@ -107,7 +106,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T GetComponentInParent<T>()
         {
             for (Transform t = transform; t != null; t = t.parentT)
@@ -188,7 +186,7 @@ namespace UnityEngine
             get { return parentT == null ? m_LocalRotation : parentT.rotation * m_LocalRotation; }
             set { m_LocalRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
         public Vector3 lossyScale { get { return parentT == null ? m_LocalScale : Vector3.Scale(parentT.lossyScale, m_LocalScale); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
@@ -238,17 +236,5 @@ namespace UnityEngine
             if (dir.sqrMagnitude > 0) rotation = Quaternion.LookRotation(dir, Vector3.up);
         }
         public void LookAt(Transform target) { LookAt(target.position); }
-
-        internal T FindInChildren<T>()
-        {
-            T found = gameObject.GetComponent<T>();
-            if (found != null) return found;
-            foreach (Transform child in children)
-            {
-                found = child.FindInChildren<T>();
-                if (found != null) return found;
-            }
-            return default(T);
-        }
     }
 }

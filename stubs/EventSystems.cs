@@ -23,7 +23,6 @@ namespace UnityEngine.EventSystems
         public enum InputButton { Left = 0, Right = 1, Middle = 2 }
 
         public InputButton button { get; set; }
-        public Vector2 position { get; set; }
     }
 
     public enum EventTriggerType
@@ -46,7 +45,7 @@ namespace UnityEngine.EventSystems
 
         [SerializeField] private List<Entry> m_Delegates;
 
-        public List<Entry> triggers { get { return m_Delegates ?? (m_Delegates = new List<Entry>()); } set { m_Delegates = value; } }
+        public List<Entry> triggers { get { return m_Delegates ?? (m_Delegates = new List<Entry>()); } }
 
         void Execute(EventTriggerType id, BaseEventData eventData)
         {
@@ -116,7 +115,7 @@ namespace UnityEngine.EventSystems
         {
             Vector3 p = target.transform.position;
             Input.mousePosition = p;
-            return new PointerEventData { button = button, position = new Vector2(p.x, p.y) };
+            return new PointerEventData { button = button };
         }
 
         static List<GameObject> Chain(GameObject target)

@@ -74,8 +74,6 @@ namespace UnityEngine.Events
 
         protected void AddCall(Delegate call) { runtimeCalls.Add(call); }
 
-        protected void RemoveCall(Delegate call) { runtimeCalls.Remove(call); }
-
         // Persistent calls first, then a snapshot of the runtime listeners.
         protected Delegate[] InvokePersistent(Type[] eventTypes, object[] eventArgs)
         {
@@ -90,7 +88,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddCall(call); }
-        public void RemoveListener(UnityAction call) { RemoveCall(call); }
 
         public void Invoke()
         {
@@ -106,7 +103,6 @@ namespace UnityEngine.Events
     public abstract class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddCall(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveCall(call); }
 
         public void Invoke(T0 arg0)
         {

@@ -13,30 +13,26 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class HeaderAttribute : Attribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) { this.header = header; }
+        public HeaderAttribute(string header) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class TooltipAttribute : Attribute
     {
-        public readonly string tooltip;
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+        public TooltipAttribute(string tooltip) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class MultilineAttribute : Attribute
     {
-        public readonly int lines;
-        public MultilineAttribute() { lines = 3; }
-        public MultilineAttribute(int lines) { this.lines = lines; }
+        public MultilineAttribute() { }
+        public MultilineAttribute(int lines) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]
     public class RangeAttribute : Attribute
     {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
@@ -91,24 +87,18 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         [SerializeField] float m_Intensity = 1f;
-        [SerializeField] Color m_Color = Color.white;
         public float intensity { get { return m_Intensity; } set { m_Intensity = value; } }
-        public Color color { get { return m_Color; } set { m_Color = value; } }
     }
 
     public class AudioSource : Behaviour
     {
         [SerializeField] AudioClip m_Clip;
         [SerializeField] float m_Volume = 1f;
-        [SerializeField] bool m_Loop;
-        bool playing;
 
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
-        public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public bool isPlaying { get { return playing && isActiveAndEnabled; } }
 
-        public void Play() { playing = m_Clip != null && isActiveAndEnabled; }
+        public void Play() { }
         public void PlayOneShot(AudioClip clip) { }
     }
 
@@ -150,7 +140,6 @@ namespace UnityEngine
         public static float fogDensity;
         public static Light sun;
         public static float ambientIntensity;
-        public static bool fog;
 
         static RenderSettings() { Reset(); }
         internal static void Reset()
@@ -160,7 +149,6 @@ namespace UnityEngine
             fogDensity = 0.01f;
             sun = null;
             ambientIntensity = 1f;
-            fog = false;
         }
     }
 
@@ -183,16 +171,14 @@ namespace UnityEngine
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
-        public static bool fullScreen { get; set; } = true;
         public static Resolution currentResolution { get { return new Resolution { width = 1920, height = 1080 }; } }
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
             Screen.width = width;
             Screen.height = height;
-            fullScreen = fullscreen;
         }
-        internal static void Reset() { width = 1920; height = 1080; fullScreen = true; }
+        internal static void Reset() { width = 1920; height = 1080; }
     }
 
     public enum CursorLockMode { None, Locked, Confined }
@@ -248,19 +234,12 @@ namespace UnityEngine
             }
             internal set { dataPath = value; if (!string.IsNullOrEmpty(value)) Directory.CreateDirectory(value); }
         }
-        public static bool isPlaying { get { return true; } }
         public static void Quit() { Engine.RequestQuit(); }
         internal static void Reset() { dataPath = null; }
     }
 
     public struct LayerMask
     {
-        int m_Mask;
-        public int value { get { return m_Mask; } set { m_Mask = value; } }
-
-        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
-        public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
-
         public static int NameToLayer(string layerName)
         {
             switch (layerName)

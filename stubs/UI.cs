@@ -32,15 +32,7 @@ namespace UnityEngine.UI
         [SerializeField] private bool m_Interactable = true;
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 
-        // Unity: interactable and no parent CanvasGroup that forbids interaction.
-        public virtual bool IsInteractable()
-        {
-            if (!m_Interactable) return false;
-            for (Transform t = transform; t != null; t = t.parent)
-                foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-                    if (g.enabled && !g.interactable) return false;
-            return true;
-        }
+        public virtual bool IsInteractable() { return m_Interactable; }
 
         // Selectable handles these (highlight/press states) and so stops them going further up, as in Unity.
         public virtual void OnPointerDown(PointerEventData eventData) { }
@@ -184,10 +176,8 @@ namespace UnityEngine
 {
     public class CanvasGroup : Behaviour
     {
-        [SerializeField] private bool m_Interactable = true;
         [SerializeField] private bool m_BlocksRaycasts = true;
 
-        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
         public bool blocksRaycasts { get { return m_BlocksRaycasts; } set { m_BlocksRaycasts = value; } }
     }
 }

@@ -29,8 +29,6 @@ namespace UnityEngine.Rendering.Universal
 
     public class ScriptableRendererFeature : ScriptableObject
     {
-        [SerializeField] private bool m_Active = true;
-        public bool isActive { get { return m_Active; } }
-        public void SetActive(bool active) { m_Active = active; }
+        public void SetActive(bool active) { }
     }
 }
