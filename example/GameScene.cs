@@ -211,13 +211,6 @@ public partial class GameScene
         useScript use = Add<useScript>(Player);
         Set(use, "usePanel", prompt);
         Set(use, "NameText", Text("Name", prompt.transform));
-        GameObject notice = Obj("Notice", Canvas.transform, false);
-        Text("Text", notice.transform, "Gather wood and stone before the night comes.");
-        Switch("Close", notice.transform, "CLOSE", null, notice);
-        useArea board = Add<useArea>("NoticeBoard", World.transform, a => a.AreaName = "Notice board");
-        board.transform.position = new Vector3(0, 1, -6);
-        Add<BoxCollider>(board.gameObject, c => { c.isTrigger = true; c.size = new Vector3(3, 2, 3); });
-        UnityEventTools.AddBoolPersistentListener(board.AreaEvent, notice.SetActive, true);
 
         GameObject fps = Obj("FPS", Canvas.transform);
         Add<FPS>(fps, f => f.FPSTEXT = Text("Text", fps.transform));

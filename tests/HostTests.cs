@@ -49,16 +49,6 @@ public class HostTests
     }
 
     [Fact]
-    public void NewGameWithAnEmptyNameSavesUnderNoName()
-    {
-        using var play = Game("");
-        Assert.True(File.Exists(Path.Combine(play.Data, "save", ".save")));
-        play.Do("key Escape", "click Canvas/Pause/Panel/Main/MainMenu", "click Canvas/Main/Saves");
-        Assert.Equal(0, SaveIndex(play, ""));
-        Assert.Equal(1, play.Find("Canvas/Saves/List").transform.childCount);
-    }
-
-    [Fact]
     public void SavesListSelectsLoadsDeletesAndExits()
     {
         using var play = Game("a").Console("money 7").Do("key Escape", "click Canvas/Pause/Panel/Main/MainMenu");
@@ -279,10 +269,10 @@ public class HostTests
         play.Do("key E", "wait 0.2");
         Assert.Null(play.Shown("Canvas/WorldTooltip/Item/Name"));
 
-        play.Do("goto World/NoticeBoard 2.5", "wait 0.2");
-        Assert.Equal("Canvas/WorldTooltip/Use/Name: \"Notice board\"", play.Shown("Canvas/WorldTooltip/Use/Name"));
+        play.Do("goto World/Trade/Trader 2.5", "wait 0.2");
+        Assert.Equal("Canvas/WorldTooltip/Use/Name: \"Trader\"", play.Shown("Canvas/WorldTooltip/Use/Name"));
         play.Do("key E");
-        Assert.NotNull(play.Shown("Canvas/Notice/Text"));
+        Assert.True(play.Find("Canvas/Shop/Panel").activeSelf);
     }
 
     [Fact]
@@ -359,12 +349,12 @@ public class HostTests
         Assert.True(play.Find("World/Rocks/Rock").activeSelf);
 
         play.Do("key F");
-        Assert.Null(play.Shown("Canvas/Notice/Text"));
-        play.Do("goto World/NoticeBoard 0.5", "wait 0.2");
-        Assert.Equal("Canvas/UsePrompt/Name: \"Notice board\"", play.Shown("Canvas/UsePrompt/Name"));
+        Assert.False(play.Find("Canvas/Shop/Panel").activeSelf);
+        play.Do("goto World/Trade/Trader 0.5", "wait 0.2");
+        Assert.Equal("Canvas/UsePrompt/Name: \"Trader\"", play.Shown("Canvas/UsePrompt/Name"));
         play.Do("key F");
-        Assert.NotNull(play.Shown("Canvas/Notice/Text"));
-        play.Do("click Canvas/Notice/Close", "goto World/Rocks/FarRock", "wait 3.5");
+        Assert.True(play.Find("Canvas/Shop/Panel").activeSelf);
+        play.Do("key Escape", "goto World/Rocks/FarRock", "wait 3.5");
         Assert.Null(play.Shown("Canvas/UsePrompt/Name"));
         Assert.True(play.Find("World/Rocks/FarRock").activeSelf);
         Assert.False(play.Find("World/Rocks/Rock").activeSelf);

@@ -202,10 +202,8 @@ public class TradeTests
         Assert.Equal(20, play.One<MainRepair>().RepairCell.RepairItem.itemDmg.Damage);
         play.Do("drag Canvas/Repair/Panel/Cell Canvas/Repair/Panel/Inventory/Slot1", "key Escape");
 
-        // A goto jumps from one use area into the next in one frame, and useScript forgets the area on any exit: step out first.
-
         play.Console("money 10", "additem 5");
-        play.Do("goto World/Trade", "goto World/Trade/Altar", "key F", "wait 0.1", "drag Canvas/Enchant/Panel/Inventory/Slot4 Canvas/Enchant/Panel/Cell");
+        play.Do("goto World/Trade/Altar", "key F", "wait 0.1", "drag Canvas/Enchant/Panel/Inventory/Slot4 Canvas/Enchant/Panel/Cell");
         Assert.False(play.One<MainSpell>().SpellCell.InsertedItem);
         play.Do("drag Canvas/Enchant/Panel/Inventory/Slot1 Canvas/Enchant/Panel/Cell", "click Canvas/Enchant/Panel/Enchant");
         Assert.Equal((0, 10), (play.One<MainSpell>().SpellCell.SpellingItem.spells.SpellLevel, Money(play)));
