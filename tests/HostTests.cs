@@ -409,5 +409,11 @@ public class HostTests
         Assert.Equal(1, items[16].countItem);
         Assert.Equal(0, items[14].id);
         Assert.Null(play.Shown(Answer + "Amount/Slider"));
+
+        // A full inventory keeps the stack whole; with the first slot the only free one, the part goes there.
+        play.Do("key Tab").Console(Enumerable.Repeat("additem 3", 15).ToArray()).Do("key Tab", "rclick " + Slots + "16", "click " + Answer + "Divide");
+        Assert.Equal(2, items[15].countItem);
+        play.Do("rclick " + Slots + "1", "click " + Answer + "Drop", "rclick " + Slots + "16", "click " + Answer + "Divide");
+        Assert.Equal((1, GameScene.Wood, 1), (items[15].countItem, items[0].id, items[0].countItem));
     }
 }

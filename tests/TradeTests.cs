@@ -56,6 +56,11 @@ public class TradeTests
         play.Do("click Canvas/Crafting/Panel/Craft");
         Assert.Equal("Canvas/Crafting/Panel/Error: \"Not enough materials\"", play.Shown("Canvas/Crafting/Panel/Error"));
         Assert.Equal(1, Count(play, Bow));
+
+        // The needs spread over stacks smaller than the need: every one of them is taken.
+        play.Do("key Escape").Console("additem 20", "additem 7");
+        play.Do("key C", "click Canvas/Crafting/Panel/Recipes/1", "click Canvas/Crafting/Panel/Craft", "wait 1.2");
+        Assert.Equal((0, 0, 2), (Count(play, Carrot), Count(play, Meat), Count(play, FertilizerBag)));
     }
 
     [Fact]
@@ -169,6 +174,10 @@ public class TradeTests
         play.Do("drag Canvas/Repair/Panel/Cell Canvas/Repair/Panel/Inventory/Slot2", "click Canvas/Repair/Panel/Close");
         Assert.Equal((GameScene.Axe, 50), (play.One<Inventory>().item[1].id, play.One<Inventory>().item[1].itemDmg.Damage));
         Assert.False(play.Find("Canvas/Repair/Panel").activeSelf);
+
+        // A second item dropped on the filled cell stays where it was.
+        play.Console("additem 4").Do("key F", "wait 0.1", "drag Canvas/Repair/Panel/Inventory/Slot1 Canvas/Repair/Panel/Cell", "drag Canvas/Repair/Panel/Inventory/Slot2 Canvas/Repair/Panel/Cell");
+        Assert.Equal((GameScene.Axe, GameScene.Sword), (play.One<Inventory>().item[1].id, play.One<MainRepair>().RepairCell.RepairItem.id));
     }
 
     [Fact]
@@ -190,6 +199,18 @@ public class TradeTests
         play.Do("drag Canvas/Enchant/Panel/Cell Canvas/Enchant/Panel/Inventory/Slot1", "click Canvas/Enchant/Panel/Close");
         Item axe = play.One<Inventory>().item[0];
         Assert.Equal((GameScene.Axe, 3, 40, 70), (axe.id, axe.spells.SpellLevel, axe.itemDmg.Damage, axe.itemDmg.MaxDamage));
+
+        // The axe's rarity with two levels only: a second item stays out of the filled cell, the last level ends there, a full item is refused.
+        SpellStation altar = play.One<SpellStation>();
+        altar.costSpells[0].spellItems = altar.costSpells[0].spellItems.Take(2).ToArray();
+        play.Console(new[] { "money 30", "additem 3", "additem 4" }.Concat(Times(5, "additem 2")).Concat(Times(2, "additem 1")).ToArray());
+        play.Do("key F", "wait 0.1", "drag Canvas/Enchant/Panel/Inventory/Slot2 Canvas/Enchant/Panel/Cell", "drag Canvas/Enchant/Panel/Inventory/Slot3 Canvas/Enchant/Panel/Cell");
+        Assert.Equal(GameScene.Sword, play.One<Inventory>().item[2].id);
+        play.Do(Times(3, "click Canvas/Enchant/Panel/Enchant"));
+        Assert.Equal("Canvas/Enchant/Panel/Cell/Level: [enchant_2]", play.Shown("Canvas/Enchant/Panel/Cell/Level"));
+        play.Do("drag Canvas/Enchant/Panel/Cell Canvas/Enchant/Panel/Inventory/Slot2", "drag Canvas/Enchant/Panel/Inventory/Slot2 Canvas/Enchant/Panel/Cell");
+        Assert.Equal((GameScene.Axe, 2, 0), (play.One<Inventory>().item[1].id, play.One<Inventory>().item[1].spells.SpellLevel, Money(play)));
+        Assert.DoesNotContain("Exception", play.Log);
     }
 
     [Fact]

@@ -6,9 +6,9 @@ public static class ItemDrop
     {
         for (int i = 0; i < Drop.Length; i++)
         {
-            if (Random.Range(0, 100) <= Drop[i].Chance)
+            if (Random.Range(0, 100) < Drop[i].Chance)
             {
-                int count = Random.Range(Drop[i].MinCount, Drop[i].MaxCount);
+                int count = Random.Range(Drop[i].MinCount, Drop[i].MaxCount + 1);
                 int height = 1;
                 for (int j = 0; j < count; j++)
                 {
@@ -16,7 +16,7 @@ public static class ItemDrop
                     drop.AddComponent<ItemPos>();
                     if (drop.GetComponent<Rigidbody>())
                     {
-                        float force = Random.Range(-2, 2);
+                        float force = Random.Range(-2f, 2f);
                         drop.GetComponent<Rigidbody>().AddForce(new Vector3(force, 0, force));
                     }
                     height++;

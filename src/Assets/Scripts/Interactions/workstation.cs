@@ -142,12 +142,14 @@ public class workstation : MonoBehaviour
                     }
                     else
                     {
-                        if (inven.item[CachedItems[CachedItems.Count - 1].itemIndex].countItem == HowMuchItemNeed[j])
+                        if (inven.item[CachedItems[CachedItems.Count - 1].itemIndex].countItem <= HowMuchItemNeed[j])
                         {
                             HowMuchItemNeed[j] -= inven.item[CachedItems[CachedItems.Count - 1].itemIndex].countItem;
                             inven.item[CachedItems[CachedItems.Count - 1].itemIndex] = new Item();
                             inven.DisplayItems();
-                            break;
+                            CachedItems.RemoveAt(CachedItems.Count - 1);
+                            if (HowMuchItemNeed[j] == 0)
+                                break;
                         }
                     }
                 }

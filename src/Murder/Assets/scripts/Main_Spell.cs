@@ -44,7 +44,7 @@ public class MainSpell : MonoBehaviour
         {
             for (int i = 0; i < SpellStaiton.AcceptedId.Length; i++)
             {
-                if (SpellStaiton.AcceptedId[i]== SpellCell.SpellingItem.id&& SpellCell.SpellingItem.spells.SpellLevel<SpellStaiton.costSpells.Length) {
+                if (SpellStaiton.AcceptedId[i]== SpellCell.SpellingItem.id&& SpellCell.SpellingItem.spells.SpellLevel<SpellStaiton.costSpells[SpellCell.SpellingItem.spells.SpellRarity].spellItems.Length) {
 
 
                     bool hasEnoughCost = true;
@@ -86,7 +86,7 @@ public class MainSpell : MonoBehaviour
                         inven.CheckGold(-SpellStaiton.costSpells[SpellCell.SpellingItem.spells.SpellRarity].spellItems[SpellCell.SpellingItem.spells.SpellLevel].NeedGold, false);
                         SpellCell.SpellingItem.spells.SpellLevel += 1;
                         SpellUI.ClearItem();
-                        if (SpellCell.SpellingItem.spells.SpellLevel<SpellStaiton.costSpells.Length) {
+                        if (SpellCell.SpellingItem.spells.SpellLevel<SpellStaiton.costSpells[SpellCell.SpellingItem.spells.SpellRarity].spellItems.Length) {
                             SpellUI.DisplaySpellCell(SpellCell.SpellingItem.Icon,
                             SpellCell.SpellingItem.nameItem,
                             SpellCell.SpellingItem.spells.SpellLevel, 

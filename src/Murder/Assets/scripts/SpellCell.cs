@@ -15,11 +15,11 @@ public class SpellCell : MonoBehaviour, IDropHandler
             return;
 
         currentItem OtherCell = obj.GetComponent<currentItem>();
-        if (OtherCell)
+        if (OtherCell && !InsertedItem)
         {
             for (int i = 0; i < spell.SpellStaiton.AcceptedId.Length; i++)
             {
-                if (thisinven.item[OtherCell.index].id == spell.SpellStaiton.AcceptedId[i]&& thisinven.item[OtherCell.index].spells.SpellLevel<spell.SpellStaiton.costSpells.Length)
+                if (thisinven.item[OtherCell.index].id == spell.SpellStaiton.AcceptedId[i]&& thisinven.item[OtherCell.index].spells.SpellRarity<spell.SpellStaiton.costSpells.Length && thisinven.item[OtherCell.index].spells.SpellLevel<spell.SpellStaiton.costSpells[thisinven.item[OtherCell.index].spells.SpellRarity].spellItems.Length)
                 {
 
                     Item item = thisinven.item[OtherCell.index];

@@ -14,7 +14,7 @@ public class repairCell : MonoBehaviour, IDropHandler
             return;
 
         currentItem OtherCell = obj.GetComponent<currentItem>();
-        if (OtherCell)
+        if (OtherCell && !InsertedItem)
         {
             for (int i = 0; i < repair.repairStation.AcceptedId.Length; i++)
             {

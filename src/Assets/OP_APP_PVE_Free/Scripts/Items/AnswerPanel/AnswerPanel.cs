@@ -80,7 +80,7 @@ public class AnswerPanel : MonoBehaviour
         {
             if (inven.item[SavedIndex].id != 0)
             {
-                if (inven.item[SavedIndex].countItem > 1)
+                if (inven.item[SavedIndex].countItem > 1 && inven.item.Exists(x => x.id == 0))
                 {
                     Item DivideItem = new Item();
                     Item item = inven.item[SavedIndex];
@@ -103,7 +103,7 @@ public class AnswerPanel : MonoBehaviour
                             item.countItem = item.countItem - (int)DivideSlider.value;
                         }
                     }
-                    for (int i = inven.item.Count - 1; i > 0; i--)
+                    for (int i = inven.item.Count - 1; i >= 0; i--)
                     {
                         if (inven.item[i].id == 0)
                         {
