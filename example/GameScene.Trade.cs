@@ -147,8 +147,8 @@ public partial class GameScene
             t.DropChance = 100;
             t.Drop = new[]
             {
-                new TreasureDrop { DropID = Arrow, MinCount = 5, MaxCount = 11, Chance = 100 },
-                new TreasureDrop { DropID = Stone, MinCount = 2, MaxCount = 5, Chance = 100 },
+                new TreasureDrop { DropID = Arrow, MinCount = 5, MaxCount = 10, Chance = 100 },
+                new TreasureDrop { DropID = Stone, MinCount = 2, MaxCount = 4, Chance = 100 },
             };
             t.OpenTreasureSound = Clip("treasure_open");
             t.OpenTreasureSoundFalse = Clip("treasure_locked");

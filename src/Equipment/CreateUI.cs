@@ -56,6 +56,7 @@ public class CreateUI : MonoBehaviour
                     Durability.value = items[i].itemDmg.Damage;
                     Durability.gameObject.SetActive(true);
                 }
+                else Durability.gameObject.SetActive(false);
                 if (items[i].countItem > 1)
                 {
                     countText.text = items[i].countItem.ToString();
@@ -95,6 +96,7 @@ public class CreateUI : MonoBehaviour
                     Durability.value = InvenItems[i].itemDmg.Damage;
                     Durability.gameObject.SetActive(true);
                 }
+                else Durability.gameObject.SetActive(false);
                 if (InvenItems[i].countItem > 1)
                 {
                     countText.text = InvenItems[i].countItem.ToString();

@@ -27,10 +27,8 @@ public class CreateToolTip : MonoBehaviour, IPointerEnterHandler, IPointerExitHa
             else
                 TooltipM.durability.gameObject.SetActive(false);
 
-            if(currentItem.spells != null)
+            if(currentItem.spells != null && currentItem.spells.spells != null)
             {
-                if (currentItem.spells.spells == null)
-                    return;
                 if (currentItem.spells.spells.Count != 0)
                 {
                     TooltipM.EnchantLevel.text = "Enchant level:" + currentItem.spells.SpellLevel;

@@ -70,7 +70,7 @@ public class Console : MonoBehaviour
                 {
                     case CommandTypes.AddItem:
                         additionalcommand = InputText.text.Remove(0, Commands[i].commandName.Length);
-                        if (additionalcommand != "")
+                        if (int.TryParse(additionalcommand, out _))
                         {
                             if(int.Parse(additionalcommand) <= Inventory.PrefabsParentStatic.transform.childCount && int.Parse(additionalcommand) > 0)
                             {
@@ -141,7 +141,7 @@ public class Console : MonoBehaviour
                         break;
                     case CommandTypes.SpawnEntity:
                         additionalcommand = InputText.text.Remove(0, Commands[i].commandName.Length+1);
-                        if(additionalcommand != "")
+                        if(int.TryParse(additionalcommand, out _))
                         {
                             if(int.Parse(additionalcommand) < entityList.EntiryNames.Length && int.Parse(additionalcommand) >= 0)
                             {
@@ -160,7 +160,7 @@ public class Console : MonoBehaviour
                         break;
                     case CommandTypes.AddmMoney:
                         additionalcommand = InputText.text.Remove(0, Commands[i].commandName.Length + 1);
-                        if(additionalcommand != "")
+                        if(int.TryParse(additionalcommand, out _))
                         {
                             FindObjectOfType<Inventory>().CheckGold(int.Parse(additionalcommand), true);
                             SpawnCommand("Money add:"+int.Parse(additionalcommand).ToString());

@@ -38,6 +38,7 @@ public class workstationUI : MonoBehaviour
     {
         CraftPanel.SetActive(false);
         StopAllCoroutines();
+        ErrorText.text = null;
         CraftSlider.value = 0;
         Craftbutton.interactable = true;
         DeleteAll();

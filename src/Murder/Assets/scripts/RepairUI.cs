@@ -59,6 +59,7 @@ public class RepairUI : MonoBehaviour
                     Durability.value = inven.item[i].itemDmg.Damage;
                
                 }
+                else Slider.gameObject.SetActive(false);
        
             }
             else

@@ -80,6 +80,7 @@ public class SellUI : MonoBehaviour
                     Durability.value = InvenItems[i].itemDmg.Damage;
                     Slider.gameObject.SetActive(true);
                 }
+                else Slider.gameObject.SetActive(false);
 
                 if (InvenItems[i].countItem > 1)
                 {

@@ -79,6 +79,7 @@ public class SpellUI : MonoBehaviour
                     Durability.value = inven.item[i].itemDmg.Damage;
 
                 }
+                else Slider.gameObject.SetActive(false);
 
             }
             else

@@ -114,13 +114,13 @@ public class currentItem : MonoBehaviour,IPointerClickHandler, IDropHandler
                         currentItem.spells.SpellLevel = inventory.item[index].spells.SpellLevel;
                         RaycastHit point;
 
-                        Physics.Raycast(Camera.main.ScreenPointToRay
+                        bool hit = Physics.Raycast(Camera.main.ScreenPointToRay
                             (new Vector2(Screen.width / 2, Screen.height / 2)), out point, 3);
                         currentItemGameObejct.transform.position =
                             Camera.main.transform.position +
                             Camera.main.transform.forward * 2;
 
-                        if (currentItemGameObejct.transform.position.y < point.point.y)
+                        if (hit && currentItemGameObejct.transform.position.y < point.point.y)
                         {
                             currentItemGameObejct.transform.position =
                                 new Vector3(currentItemGameObejct.transform.position.x
@@ -209,7 +209,7 @@ public class currentItem : MonoBehaviour,IPointerClickHandler, IDropHandler
         if (currentCell)
         {
             Item currentItem = currentCell.Create.SelectedCreate.items[currentCell.index];
-            if (inventory.item[index].id == currentItem.id)
+            if (inventory.item[index].id == currentItem.id && currentItem.IsStackable)
             {
                 inventory.item[index].countItem += currentItem.countItem;
                 currentCell.Create.SelectedCreate.items[currentCell.index] = new Item();

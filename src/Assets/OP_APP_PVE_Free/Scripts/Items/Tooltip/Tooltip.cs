@@ -25,12 +25,8 @@ public class Tooltip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
             {
                 TooltipM.durability.gameObject.SetActive(false);
             }
-            if (item.spells != null)
+            if (item.spells != null && item.spells.spells != null)
             {
-                if (item.spells.spells == null)
-                {
-                    return;
-                }
                 if (item.spells.spells.Count != 0)
                     {                       
                         TooltipM.EnchantLevel.text = "Enchant level:" + item.spells.SpellLevel.ToString();
