@@ -161,7 +161,7 @@ public class SaveTests
         for (int start = 0; start < 2; start++)
         {
             using var play = Reload(data).Do("key J", "click Canvas/Quests/Journal/List/0");
-            Assert.Equal(new[] { "\"Smith:1/1\"", "\"Trader:1/0\"" }, play.Screen().Where(l => l.Contains("/Talk(Clone)/Count")).Select(l => l.Split(": ")[1]));
+            Assert.Equal(new[] { "\"Smith:1/1\"", "\"Trader:0/1\"" }, play.Screen().Where(l => l.Contains("/Talk(Clone)/Count")).Select(l => l.Split(": ")[1]));
             play.Do("quit");
         }
     }

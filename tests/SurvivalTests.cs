@@ -293,7 +293,7 @@ public class SurvivalTests
         play.Do("key J");
         Shows(play, "Canvas/Quests/Journal/List/Quest(Clone)/Name", "\"Meat for the winter\"");
         play.Do("click Canvas/Quests/Journal/List/0");
-        Shows(play, "Canvas/Quests/Details/Needs/Talk(Clone)/Count", "\"Smith:1/0\"");
+        Shows(play, "Canvas/Quests/Details/Needs/Talk(Clone)/Count", "\"Smith:0/1\"");
         Assert.Contains("Canvas/Quests/Details/Needs/Need(Clone)/Count: \"COUNT:0/2\"", play.Screen());
         Assert.Contains("Canvas/Quests/Details/Needs/Need(Clone)/Name: \"OR Carrot\"", play.Screen());
         Assert.Contains("Canvas/Quests/Details/Rewards/Reward(Clone): [bow]", play.Screen());
@@ -363,12 +363,24 @@ public class SurvivalTests
         play.Do("key J", "click Canvas/Quests/Journal/List/0/Active");
         Assert.Equal("Hunting", waypoints.waypoints[waypoints.WaypointIndex].name);
         Assert.Equal(0.5f, play.Get<Image>("Canvas/Quests/Journal/List/1/Active").color.a);
-        play.Do("click Canvas/Quests/Journal/List/1/Active", "key J");
+        // The needs of a quest that is not the active one leave the waypoint alone.
+        play.Do("key J", "goto World/Items/Meat(Clone)", "key E");
+        Assert.Equal("Hunter", waypoints.waypoints[waypoints.WaypointIndex].name);
+        play.Do("key J", "click Canvas/Quests/Journal/List/1/Active", "key J");
         play.Do("goto World/Items/Wood(Clone)", "key E");
         Assert.Equal("Woodpile", waypoints.waypoints[waypoints.WaypointIndex].name);
         play.Do("goto World/Items/Stone(Clone)", "key E", "wait 1");
         Assert.Equal("Smith", waypoints.waypoints[waypoints.WaypointIndex].name);
         Shows(play, "Canvas/Waypoint/Marker/Distance", "\"17m\"");
+
+        // COMPLETE claims only the quest shown, and only while its needs are met; the shown cells keep its own state.
+        OpenQuest(play, 1).Do("click Canvas/Quests/Details/Close");
+        OpenQuest(play, 0).Do("click Canvas/Quests/Details/Complete");
+        Shows(play, "Canvas/Quests/Details/Needs/Talk(Clone)/State", "[quest_progress]");
+        play.Do("click Canvas/Quests/Details/Close", "key Tab", "rclick Canvas/Inventory/Slots/Slot2", "click Canvas/AnswerPanel/Drop", "key Tab");
+        OpenQuest(play, 1).Do("click Canvas/Quests/Details/Complete");
+        Shows(play, "Canvas/Gold/Amount", "\"0\"");
+        Assert.Equal(2, play.One<QuestsManager>().Quests.Count);
     }
 
     [Fact]

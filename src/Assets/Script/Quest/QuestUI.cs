@@ -34,6 +34,7 @@ public class QuestUI : MonoBehaviour
     [SerializeField] public Sprite progessSprite;
     bool OpenQuest;
     bool Open;
+    quest DisplayedQuest;
 
     //method for visualize onetime window quest
     public void OpenQuestPanel()
@@ -45,6 +46,7 @@ public class QuestUI : MonoBehaviour
         Inventory.AnotherPanelOpen = true;
         FindObjectOfType<Inventory>().Player.enabled = false;
         QuestPanel.SetActive(false);
+        Open = false;
     }
 
     public void DisplayUI(quest Quest)
@@ -59,6 +61,7 @@ public class QuestUI : MonoBehaviour
             Destroy(RewardParent.GetChild(i).gameObject);
         }
         OpenQuestPanel();
+        DisplayedQuest = Quest;
         QuestName.text = Quest.QuestName;
         QuestDesc.text = Quest.QuestDesc;
         QuestImage.sprite = Quest.Image;
@@ -77,6 +80,7 @@ public class QuestUI : MonoBehaviour
         EventTrigger.Entry entry = new EventTrigger.Entry();
         entry.eventID = EventTriggerType.PointerClick;
         entry.callback.AddListener((data) => { QuestManager.ClaimRewards(Quest); });
+        trigger.triggers.RemoveAll(e => e.eventID == EventTriggerType.PointerClick);
         trigger.triggers.Add(entry);
 
         //TalkCells
@@ -89,7 +93,7 @@ public class QuestUI : MonoBehaviour
             }
             GameObject TalkCell = Instantiate(QuestTalkPrefab, QuestsParent);
             TalkCell.transform.GetChild(0).GetComponent<Image>().sprite = TalkSprite;
-            TalkCell.transform.GetChild(2).GetComponent<Text>().text = Quest.QuestsTalk[i].NPCname + ":1/" + Val;
+            TalkCell.transform.GetChild(2).GetComponent<Text>().text = Quest.QuestsTalk[i].NPCname + ":" + Val + "/1";
             if (Quest.QuestsTalk[i].Accepted)
             {
                 TalkCell.transform.GetChild(3).GetComponent<Image>().sprite = CompleteSprite;
@@ -249,11 +253,11 @@ public class QuestUI : MonoBehaviour
         {
             if (!QuestManager.Quests[i].Actived)
             {
-                QuestParentMenu.GetChild(i).GetChild(3).GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);
+                QuestParentMenu.GetChild(QuestParentMenu.childCount - QuestManager.Quests.Count + i).GetChild(3).GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);
             }
             if (QuestManager.Quests[i].Actived)
             {
-                QuestParentMenu.GetChild(i).GetChild(3).GetComponent<Image>().color = new Color(1, 1, 1, 1);
+                QuestParentMenu.GetChild(QuestParentMenu.childCount - QuestManager.Quests.Count + i).GetChild(3).GetComponent<Image>().color = new Color(1, 1, 1, 1);
             }
         }
     }
@@ -277,22 +281,28 @@ public class QuestUI : MonoBehaviour
     {
         for (int j = 0; j < QuestManager.Quests.Count; j++)
         {
+            if (QuestManager.Quests[j] != DisplayedQuest)
+            {
+                continue;
+            }
+            int cell = QuestManager.Quests[j].QuestsTalk.Count;
             for (int i = 0; i < QuestManager.Quests[j].QuestsItem.Count; i++)
             {
                 if (QuestManager.Quests[j].QuestsItem[i].Accepted && QuestManager.Quests[j].QuestsItem[i].Showing)
                 {
-                    if (QuestsParent.GetChild(QuestManager.Quests[j].QuestsTalk.Count + i).GetChild(3) != null)
+                    if (QuestsParent.GetChild(cell).GetChild(3) != null)
                     {
-                        QuestsParent.GetChild(QuestManager.Quests[j].QuestsTalk.Count + i).GetChild(3).GetComponent<Image>().sprite = CompleteSprite;
+                        QuestsParent.GetChild(cell).GetChild(3).GetComponent<Image>().sprite = CompleteSprite;
                     }
                 }
                 else if (!QuestManager.Quests[j].QuestsItem[i].Accepted && QuestManager.Quests[j].QuestsItem[i].Showing)
                 {
-                    if (QuestsParent.GetChild(QuestManager.Quests[j].QuestsTalk.Count + i).GetChild(3) != null)
+                    if (QuestsParent.GetChild(cell).GetChild(3) != null)
                     {
-                        QuestsParent.GetChild(QuestManager.Quests[j].QuestsTalk.Count + i).GetChild(3).GetComponent<Image>().sprite = progessSprite;
+                        QuestsParent.GetChild(cell).GetChild(3).GetComponent<Image>().sprite = progessSprite;
                     }
                 }
+                cell += QuestManager.Quests[j].QuestsItem[i].AnotherIdNeed != null ? QuestManager.Quests[j].QuestsItem[i].AnotherIdNeed.Length + 1 : 1;
             }
             for (int i = 0; i < QuestManager.Quests[j].QuestsTalk.Count; i++)
             {

@@ -58,15 +58,16 @@ public class QuestsManager : MonoBehaviour
                                 {
                                     Quests[j].WaypointIndex = Quests[j].QuestsItem[i].WayPointIndex;
                                 }
-                                Quests[j].WayPointSelect();
+                                if (Quests[j].Actived) Quests[j].WayPointSelect();
 
                             }
                         }
                         for (int x = 0; x < Quests[j].ItemCompleteEvent.Count; x++)
                         {
-                            if (x == Quests[j].QuestsItem[i].WayPointIndex && !Quests[j].ActivedEvents[i] && Quests[j].ItemCompleteEvent[i].GetPersistentEventCount() != 0)
+                            if (x == Quests[j].QuestsItem[i].WayPointIndex && !Quests[j].ActivedEvents[x] && Quests[j].ItemCompleteEvent[x].GetPersistentEventCount() != 0)
                             {
-                                Quests[j].ItemCompleteEvent[i].Invoke();
+                                Quests[j].ActivedEvents[x] = true;
+                                Quests[j].ItemCompleteEvent[x].Invoke();
                             }
                         }
 
@@ -82,7 +83,7 @@ public class QuestsManager : MonoBehaviour
                                 {
                                     Quests[j].WaypointIndex = Quests[j].QuestsItem[i].WayPointIndex - 1;
                                 }
-                                Quests[j].WayPointSelect();
+                                if (Quests[j].Actived) Quests[j].WayPointSelect();
 
                             }
                         }
@@ -118,6 +119,10 @@ public class QuestsManager : MonoBehaviour
                 {
                     Accepted[j] = false;
                 }
+            }
+            else
+            {
+                Accepted[j] = false;
             }
         }
     }
