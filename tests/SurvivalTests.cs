@@ -433,6 +433,16 @@ public class SurvivalTests
             play.Do("click Canvas/Dialogue/Panel/Answers/1");
             Assert.Null(play.Shown("Canvas/Dialogue/Panel/Name"));
             Assert.True(play.One<QuestsManager>().Quests[0].QuestsTalk[0].Accepted);
+            play.Get<dialogue>("Managers/Dialogues/Hunter").Save = false;
+            play.Do("quit");
+        }
+        // A dialogue that is not saved leaves out its entry, and the ones after it still come back to their own dialogue.
+        using (var play = new Play(data))
+        {
+            play.Do("click Canvas/Main/Saves", "click Canvas/Saves/List/0", "click Canvas/Saves/Load");
+            play.Get<dialogue>("Managers/Dialogues/Hunter").Save = false;
+            play.Do("wait 1").Talk("Smith");
+            Assert.Equal("The hunter sent me", Answer(play, 1));
         }
     }
 

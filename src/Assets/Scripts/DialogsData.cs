@@ -16,13 +16,14 @@ public class DialogsData : MonoBehaviour
 
    public void Load(MainDialogData[] data)
     { 
+        int saved = 0;
         for(int i = 0; i < dialogs.Count; i++)
         {
             if (data.Length != 0)
             {
                 if (dialogs[i].Save)
                 {
-                    fillDialogue(data[i], i);
+                    fillDialogue(data[saved++], i);
                 }
             }
         }
@@ -187,7 +188,7 @@ public class QuestAndDialogData
             if (dialogs[i].Save)
             {
                 DialogsData.Add(new MainDialogData());
-                DialogsData[i].FillSettings(dialogs[i]);
+                DialogsData[DialogsData.Count - 1].FillSettings(dialogs[i]);
             }
         }
     }
@@ -244,9 +245,11 @@ public class QuestAndDialogData
     }
     public DialogsData LoadDialogsData(DialogsData Data)
     {
+        int dialog = 0;
         for(int i = 0; i < DialogsData.Count; i++)
         {
-            Data.fillDialogue(DialogsData[i], i);
+            while (!Data.dialogs[dialog].Save) dialog++;
+            Data.fillDialogue(DialogsData[i], dialog++);
         }
         return Data;
         

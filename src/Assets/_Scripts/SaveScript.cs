@@ -18,7 +18,7 @@ public static class SaveScript
             Directory.CreateDirectory(Application.persistentDataPath + "/save");
         }
         
-        string path = "";
+        string path = Application.persistentDataPath + "/save/Save.save";
         if (SaveName != "")
         {
             path = SaveName;
@@ -38,7 +38,7 @@ public static class SaveScript
         {
             SaveName = PlayerPrefs.GetString("SaveName");
         }
-        string path = "";
+        string path = Application.persistentDataPath + "/save/Save.save";
         if (SaveName != "")
         {
             path = SaveName;
@@ -47,7 +47,7 @@ public static class SaveScript
         if (File.Exists(path))
         {
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
             var data = formatter.Deserialize(stream) as MainData;
             stream.Close();
             return data;
@@ -60,7 +60,7 @@ public static class SaveScript
     }
     public static void DeleteSave()
     {
-        string path = "Save.save";
+        string path = Application.persistentDataPath + "/save/Save.save";
         if (PlayerPrefs.HasKey("SaveName"))
         {
             path = PlayerPrefs.GetString("SaveName");
@@ -83,7 +83,7 @@ public static class SaveScript
         if (File.Exists(path))
         {
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = new FileStream(path, FileMode.Open);
+            using FileStream stream = new FileStream(path, FileMode.Open);
             var data = formatter.Deserialize(stream) as SettingsData;
             stream.Close();
             return data;

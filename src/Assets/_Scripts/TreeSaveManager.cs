@@ -49,11 +49,11 @@ public class TreeSaveManager : MonoBehaviour
 
             if (!spawnedprefab.GetComponent<Tree>().Flip)
             {
-                spawnedprefab.transform.GetChild(0).rotation = Quaternion.Euler(0, 0, 0);
+                spawnedprefab.transform.GetChild(0).rotation = Quaternion.Euler(0, trees.TreeSaves[i].RotY, 0);
             }
             else
             {
-                spawnedprefab.transform.GetChild(0).rotation = Quaternion.Euler(-90, 0, 0);
+                spawnedprefab.transform.GetChild(0).rotation = Quaternion.Euler(-90, trees.TreeSaves[i].RotY, 0);
             }
         }
     }

@@ -26,7 +26,7 @@ public class dialogue : MonoBehaviour
                 SavedEvents.Add(this.gameObject.transform.GetChild(i).GetComponent<QuestSavedEvent>().Event);
                 if (SavedEventActive[i])
                 {
-                    SavedEvents[i].Invoke();
+                    SavedEvents[SavedEvents.Count - 1].Invoke();
                 }
             }
         }
@@ -125,7 +125,7 @@ public class DialogMessage : MonoBehaviour
                 SavedEvents.Add(this.gameObject.transform.GetChild(i).GetComponent<QuestSavedEvent>().Event);
                 if (SavedEventActive[i])
                 {
-                    SavedEvents[i].Invoke();
+                    SavedEvents[SavedEvents.Count - 1].Invoke();
                 }
             }
         }

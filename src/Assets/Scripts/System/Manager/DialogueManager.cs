@@ -54,7 +54,7 @@ public class DialogueManager : MonoBehaviour
             }
             else
             {
-                if (dialog.NextDialog[i].Message != null)
+                if (dialog.NextDialog.Count > i && dialog.NextDialog[i].Message != null)
                 {
                     ContinueDialog = dialog.NextDialog[i];
                 }
@@ -75,7 +75,7 @@ public class DialogueManager : MonoBehaviour
             }
             else
             {
-                if (ContinueDialog.NextDialog.Count!=0&& ContinueDialog.NextDialog[i] != null)
+                if (ContinueDialog.NextDialog.Count>i&& ContinueDialog.NextDialog[i] != null)
                 {
                     ContinueDialog = ContinueDialog.NextDialog[i];
                     
@@ -128,7 +128,7 @@ public class DialogueManager : MonoBehaviour
                 pointerDown.eventID = EventTriggerType.PointerClick;
                 int index = i;
                 pointerDown.callback.AddListener((data) => { SelectDialogMessage(index); });
-                trigger.triggers.Add(pointerDown);
+                if (dialog.Enabled) trigger.triggers.Add(pointerDown);
                 if (!dialog.Enabled)
                 {
                     newButton.GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);
