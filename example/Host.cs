@@ -46,8 +46,8 @@ public class Host
                 break;
             case "type": Type(arg, string.Join(" ", words.Skip(2))); break;
             case "select": Select(arg, words.Length > 2 ? words[2] : null); break;
-            case "goto": Goto(arg, words.Length > 2 ? float.Parse(words[2]) : 1.5f); break;
-            case "wait": Engine.Run(float.Parse(arg)); return;
+            case "goto": if (words.Length < 3) Goto(arg, 1.5f); else if (Number(words[2], out float distance)) Goto(arg, distance); break;
+            case "wait": if (Number(arg, out float seconds)) { Engine.Run(seconds); return; } break;
             case "screen": Engine.Frame(); PrintScreen(); return;
             case "quit": Application.Quit(); break;
             default: Err.WriteLine("unknown command: " + words[0]); break;
@@ -59,6 +59,13 @@ public class Host
     {
         if (Enum.TryParse(name, out key)) return true;
         Err.WriteLine("no key " + name);
+        return false;
+    }
+
+    bool Number(string text, out float number)
+    {
+        if (float.TryParse(text, out number)) return true;
+        Err.WriteLine("no number " + text);
         return false;
     }
 
@@ -105,8 +112,8 @@ public class Host
     {
         GameObject go = Find(path);
         if (go == null) return;
-        if (go.GetComponent<Dropdown>() != null) go.GetComponent<Dropdown>().value = int.Parse(value);
-        else if (go.GetComponent<Slider>() != null) go.GetComponent<Slider>().value = float.Parse(value);
+        if (go.GetComponent<Dropdown>() != null) { if (int.TryParse(value, out int option)) go.GetComponent<Dropdown>().value = option; else Err.WriteLine("no option " + value); }
+        else if (go.GetComponent<Slider>() != null) { if (Number(value, out float number)) go.GetComponent<Slider>().value = number; }
         else Err.WriteLine(path + " is neither a dropdown nor a slider");
     }
 
