@@ -29,8 +29,10 @@ public class ToolsTests
         Assert.Equal("Canvas/TreeTooltip/Hp: \"100HP/100.0HP\"", play.Shown("Canvas/TreeTooltip/Hp"));
         Assert.Equal("Canvas/TreeTooltip/Level: \"LVL - 1\"", play.Shown("Canvas/TreeTooltip/Level"));
         Assert.Equal(Color.green, play.Get<Text>("Canvas/TreeTooltip/Level").color);
+        play.Do("goto World/Rocks/Rock");
+        Assert.Null(play.Shown("Canvas/TreeTooltip/Name"));
 
-        play.Do("key Mouse0", "wait 1");
+        play.Do("goto World/Trees/New/Oak(Clone)/Trunk", "key Mouse0", "wait 1");
         Assert.Equal("Canvas/TreeTooltip/Health: 75/100", play.Shown("Canvas/TreeTooltip/Health"));
         play.Do("key Mouse0", "wait 1", "key Mouse0", "wait 1", "key Mouse0", "wait 1");
         Assert.Equal("Canvas/Hotbar/Slots/Slot1/Durability: 46/50", play.Shown("Canvas/Hotbar/Slots/Slot1/Durability"));
@@ -105,12 +107,18 @@ public class ToolsTests
         Assert.Equal(25, Health(play, "World/Animals/Boar"));
         Assert.Equal(1, play.One<Inventory>().item[1].countItem);
         Assert.Equal("Canvas/Hotbar/Slots/Slot1/Durability: 39/40", play.Shown("Canvas/Hotbar/Slots/Slot1/Durability"));
+
+        // Arrows in two stacks: a shot takes one from the first only.
+        play.Console("additem 6", "additem 6", "additem 6");
+        play.Do("key Tab", "rclick Canvas/Inventory/Slots/Slot2", "click Canvas/AnswerPanel/Divide", "key Tab");
+        play.Do("hold Mouse1", "wait 1", "key Mouse0", "release Mouse1");
+        Assert.Equal((1, 2), (play.One<Inventory>().item[1].countItem, play.One<Inventory>().item[17].countItem));
     }
 
     [Fact]
     public void EnemiesSpawnAtTheFortWhenThePlayerIsNearAndAtTheCampAtNight()
     {
-        using var play = Start();
+        using var play = Start(GameScene.ChestItem);
         var camp = play.Get<EnemySpawn>("World/EnemySpawns/Camp");
         var fort = play.Get<EnemySpawn>("World/EnemySpawns/Fort");
         play.Do("wait 10");
@@ -121,6 +129,18 @@ public class ToolsTests
         play.Console("time night");
         play.Do("wait 1");
         Assert.NotNull(camp.SpawnedEnemy);
+
+        // A bandit hits a building it touches, and no more once it has left it to chase the player.
+        play.Place("Alpha1");
+        var chest = play.Get<building>("World/Buildings/Chest(Clone)");
+        play.Do("goto World/Locations/Snowfield/Campfire", "goto World/Buildings/Chest(Clone) 3");
+        play.Console("spawn 0");
+        play.Do("wait 3");
+        Assert.True(chest.Health < 100);
+        play.Do("goto World/Buildings/Chest(Clone) 10", "wait 2");
+        int health = chest.Health;
+        play.Do("wait 3");
+        Assert.Equal(health, chest.Health);
     }
 
     [Fact]

@@ -63,6 +63,10 @@ public class Enemy : MonoBehaviour
             anim.SetBool("Attack", false);
             EnemyAI.stoppingDistance = 1.0f;
         }
+        if (col.GetComponent<building>() == destroyingBuilding)
+        {
+            destroyingBuilding = null;
+        }
     }
     System.Collections.IEnumerator CheckSpeed()
     {

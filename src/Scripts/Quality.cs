@@ -472,6 +472,7 @@ public class QualityLevel
     public void ChangeLodBias(float bias)
     {
         lodBias = bias;
+        QualitySettings.SetQualityLevel(6);
         QualitySettings.lodBias = bias;
     }
     public void ChangeMasterVolume(float volume)

@@ -72,7 +72,7 @@ public class building : MonoBehaviour
 
                     if (transform.GetChild(i).GetChild(c).tag == "IgnoreRaycast")
                     {
-                        transform.GetChild(i).gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
+                        transform.GetChild(i).GetChild(c).gameObject.layer = LayerMask.NameToLayer("Ignore Raycast");
                     }
                 }
             }

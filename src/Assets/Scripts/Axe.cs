@@ -60,6 +60,7 @@ public class Axe : MonoBehaviour
         }
         if (Physics.Raycast(MainCamera.ScreenPointToRay(new Vector2(Screen.width / 2, Screen.height / 2)), out var hit, 3f))
         {
+            SelectTree = null;
             if(hit.collider.transform.parent != null)
             {
                 if (hit.collider.transform.parent.GetComponent<Tree>())

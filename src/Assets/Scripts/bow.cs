@@ -97,6 +97,7 @@ public class bow : MonoBehaviour
 					{
 						inventory.item[i] = new Item();
 					}
+					break;
 				}
 			}
 
