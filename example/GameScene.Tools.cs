@@ -27,7 +27,7 @@ public partial class GameScene
 
     static DropEnemyOrAnimal[] Drops(int itemId, int count)
     {
-        return new[] { new DropEnemyOrAnimal { DropID = itemId, MinCount = count, MaxCount = count + 1, Chance = 100 } };
+        return new[] { new DropEnemyOrAnimal { DropID = itemId, MinCount = count, MaxCount = count, Chance = 100 } };
     }
 
     // A scene copy of a prefab, named as the editor names it.

@@ -215,6 +215,9 @@ public class Enemy : MonoBehaviour
     public void StartRaid(Transform bed)
     {
         StopAllCoroutines();
+        StartCoroutine(GotoPlayer());
+        StartCoroutine(DestoyBuild());
+        StartCoroutine(CheckSpeed());
         StartCoroutine(RaidBed(bed));
     }
     IEnumerator RaidBed(Transform RaidPoint)
@@ -230,14 +233,14 @@ public class Enemy : MonoBehaviour
             int z = 0;
             while (z <= mob.Drop.Length)
             {
-                if (Random.Range(0, 100) > mob.Drop[i].Chance)
+                if (Random.Range(0, 100) >= mob.Drop[i].Chance)
                 {
                     break;
                 }
                 else
                 {
 
-                    int num = Random.Range(mob.Drop[i].MinCount, mob.Drop[i].MaxCount);
+                    int num = Random.Range(mob.Drop[i].MinCount, mob.Drop[i].MaxCount + 1);
                     int add = 1;
                     for (int h = 0; h < num; h++)
                     {

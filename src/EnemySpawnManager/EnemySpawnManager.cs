@@ -24,7 +24,7 @@ public class EnemySpawnManager : MonoBehaviour
         {
             for (int i = 0; i < SpawnParent.childCount; i++)
             {
-                if (SpawnParent.GetChild(i).GetComponent<EnemySpawn>().Spawn())
+                if (EnemyInMap < MaxEnemy && SpawnParent.GetChild(i).GetComponent<EnemySpawn>().Spawn())
                 {
                     if(!SpawnParent.GetChild(i).GetComponent<EnemySpawn>().FortSpawn)
                     {

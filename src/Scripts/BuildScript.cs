@@ -279,7 +279,7 @@ public class BuildScript : MonoBehaviour
                                 {
                                     RotatePos(HitPoint);
 
-                                    if (Input.GetMouseButtonDown(0))
+                                    if (Input.GetMouseButtonDown(0) && !BuildObject.GetComponent<building>().StuckInObject)
                                         building();
                                 }
                             }
@@ -391,7 +391,7 @@ public class BuildScript : MonoBehaviour
         }
         else if (BuildObject.GetComponent<building>().FreeBuild)
         {
-            BuildObject.transform.position = new Vector3((int)hit.x + _xpos, _heightObject, (int)hit.z + _zpos);
+            BuildObject.transform.position = new Vector3(hit.x + _xpos, _heightObject, hit.z + _zpos);
         }
     }
 

@@ -156,6 +156,7 @@ public class DayCicle : MonoBehaviour
             ThisSkyBox.SetColor("_NadirColor", ThisSkyboxSettings.GroundColor);
             ThisSkyboxSettings.CloudColor = Color32.Lerp(ThisSkyboxSettings.CloudColor, SavedSkybox.CloudColor, 0.05f);
             ThisSkyBox.SetColor("_cloudsColor", ThisSkyboxSettings.CloudColor);
+            ThisSkyboxSettings.CloudScale = Vector4.Lerp(ThisSkyboxSettings.CloudScale, SavedSkybox.CloudScale, 0.05f);
             ThisSkyBox.SetVector("_CloudScale", ThisSkyboxSettings.CloudScale);
             ThisSkyboxSettings.AtmosphereColor = Color32.Lerp(ThisSkyboxSettings.AtmosphereColor, SavedSkybox.AtmosphereColor, 0.05f);
             Timer += 1 * Time.deltaTime;

@@ -47,8 +47,8 @@ public class Energy : MonoBehaviour
             if(energy > Maxenergy)
             {
                 energy = Maxenergy;
-                EnergySlider.maxValue = Maxenergy;
             }
+            EnergySlider.maxValue = Maxenergy;
             yield return new WaitForSeconds(0.1f);
             if (Player.m_IsWalking)
             {

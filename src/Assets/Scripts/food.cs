@@ -254,6 +254,7 @@ public class food : MonoBehaviour
                 {
                     CurrBuffs[i].NowTime = 0;
                     CurrBuffs.RemoveAt(i);
+                    i--;
                     BuffChange();
                     DisplayBuffsInven();
                     BUI.ShowBuffs(CurrBuffs);

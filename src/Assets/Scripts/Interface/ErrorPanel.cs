@@ -17,6 +17,7 @@ public class ErrorPanel : MonoBehaviour
 
     public void Error(string header, string desc)
     {
+        StopAllCoroutines();
         StartCoroutine(ErrorSet(header,desc));
     }
     IEnumerator ErrorSet(string header,string desc)

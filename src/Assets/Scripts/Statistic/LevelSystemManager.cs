@@ -20,7 +20,7 @@ public class LevelSystem : MonoBehaviour
     {
         Exp += exp;
         UI.DisplayAddExp(exp);
-        if (Exp >= NeedExp)
+        while (Exp >= NeedExp)
         {
             LevelUp();
         }
@@ -29,9 +29,9 @@ public class LevelSystem : MonoBehaviour
     public void LevelUp()
     {
         Sounds.PlayOneShot(LevelUpSound);
+        Exp = (int)(Exp - NeedExp);
         NeedExp *= 1.5f;
         Level += 1;
         NonActivePoints += 1;
-        Exp = 0;
     }
 }

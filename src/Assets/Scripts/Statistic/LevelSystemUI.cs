@@ -12,8 +12,8 @@ public class LevelSysytemUI : MonoBehaviour
     public void DisplayExp(int exp, float NeedExp)
     {
         ExpText.text = exp.ToString() + "/" + NeedExp.ToString("0");
-        ExpSlider.value = exp;
         ExpSlider.maxValue = NeedExp;
+        ExpSlider.value = exp;
     }
     public void DisplayLevel(int level)
     {

@@ -97,7 +97,7 @@ public class StatisticUI : MonoBehaviour
     {
         if (Input.GetKeyDown(OpenKey))
         {
-            if (!Inventory.AnotherPanelOpen && !open)
+            if (!Inventory.AnotherPanelOpen && !Inventory.InvenOpen && !open)
                 OpenStatistic();
             else if (Inventory.AnotherPanelOpen && open)
                 CloseStatistic();

@@ -302,6 +302,10 @@ public class Wolf : MonoBehaviour
         {
             ThisPack.DeadLeader();
         }
+        else if (ThisPack != null)
+        {
+            ThisPack.Wolfs.Remove(this);
+        }
 
         Dead = true;
         WolfAI.enabled = false;
@@ -321,9 +325,9 @@ public class Wolf : MonoBehaviour
         {
             for (int i = 0; i < mob.Drop.Length; i++)
             {
-                if (Random.Range(0, 100) <= mob.Drop[I].Chance)
+                if (Random.Range(0, 100) < mob.Drop[I].Chance)
                 {
-                    int kol = Random.Range(mob.Drop[I].MinCount, mob.Drop[I].MaxCount);
+                    int kol = Random.Range(mob.Drop[I].MinCount, mob.Drop[I].MaxCount + 1);
                     int height = 1;
                     for (int j = 0; j < kol; j++)
                     {
