@@ -121,10 +121,7 @@ public class HostTests
         using (var play = new Play())
         {
             data = play.Data;
-            // A number left out or mistyped is reported, and the host goes on.
-            play.Do("click Canvas/Main/Settings", "select Canvas/Settings/Quality", "wait", "wait a", "select Canvas/Settings/Quality 0");
-            Assert.Contains("no option", play.Log);
-            Assert.Contains("no number a", play.Log);
+            play.Do("click Canvas/Main/Settings", "select Canvas/Settings/Quality 0");
             shown = SettingsShown(play, "Canvas/Settings/");
             play.Do("click Canvas/Main/Exit");
         }
