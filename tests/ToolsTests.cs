@@ -141,6 +141,9 @@ public class ToolsTests
         int health = chest.Health;
         play.Do("wait 3");
         Assert.Equal(health, chest.Health);
+        // It left mid-swing; from the stones, on the chest's far side, the player draws it back against the chest.
+        play.Do("goto World/Items/Stone(Clone)", "goto World/Buildings/Chest(Clone) 3", "wait 3");
+        Assert.True(chest.Health < health);
     }
 
     [Fact]

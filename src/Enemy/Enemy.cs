@@ -92,7 +92,10 @@ public class Enemy : MonoBehaviour
             {
                 anim.SetBool("Attack", true);
                 yield return new WaitForSeconds(0.5f);
-                destroyingBuilding.Health -= mob.Dmg;
+                if (destroyingBuilding != null)
+                {
+                    destroyingBuilding.Health -= mob.Dmg;
+                }
                 yield return new WaitForSeconds(0.5f);
                 anim.SetBool("Attack", false);
             }
