@@ -48,30 +48,30 @@ public class MainSpell : MonoBehaviour
 
 
                     bool hasEnoughCost = true;
-                    CostSpellItem st= SpellStaiton.costSpells[SpellCell.SpellingItem.spells.SpellRarity].spellItems[SpellCell.SpellingItem.spells.SpellLevel];
-                    for (int c = 0; c < st.NeedItems.Length; c++)
+                    CostSpellItem cost= SpellStaiton.costSpells[SpellCell.SpellingItem.spells.SpellRarity].spellItems[SpellCell.SpellingItem.spells.SpellLevel];
+                    for (int c = 0; c < cost.NeedItems.Length; c++)
                     {
                       
                         int countInven = 0;
                         for (int l = 0; l < inven.item.Count; l++)
                         {
-                            if (inven.item[l].id == st.NeedItems[c].id)
+                            if (inven.item[l].id == cost.NeedItems[c].id)
                             { 
                                 countInven+= inven.item[l].countItem;
                             }
 
                         }
-                        if (countInven < st.NeedCountItems[c])
+                        if (countInven < cost.NeedCountItems[c])
                             hasEnoughCost = false;
                     }
                     if (hasEnoughCost && inven.money>=SpellStaiton.costSpells[SpellCell.SpellingItem.spells.SpellRarity].spellItems[SpellCell.SpellingItem.spells.SpellLevel].NeedGold)
                     {
-                        for (int j = 0; j < st.NeedItems.Length; j++)
+                        for (int j = 0; j < cost.NeedItems.Length; j++)
                         {
-                            int remaining = st.NeedCountItems[j];
+                            int remaining = cost.NeedCountItems[j];
                             for (int c = 0; c < inven.item.Count && remaining > 0; c++)
                             {
-                                if (inven.item[c].id == st.NeedItems[j].id)
+                                if (inven.item[c].id == cost.NeedItems[j].id)
                                 {
                                     int taken = Mathf.Min(remaining, inven.item[c].countItem);
                                     inven.item[c].countItem -= taken;

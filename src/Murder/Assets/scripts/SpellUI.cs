@@ -93,7 +93,7 @@ public class SpellUI : MonoBehaviour
     }
 
 
-    public void DisplaySpellCell(Sprite Icon, string NameItem, int SpellLevel, CostSpellItem st)
+    public void DisplaySpellCell(Sprite Icon, string NameItem, int SpellLevel, CostSpellItem cost)
     {
 
 
@@ -102,7 +102,7 @@ public class SpellUI : MonoBehaviour
         {
             ItemIcon.sprite = Icon;
             ItemIcon.enabled = true;
-            DisplayItemCost(st);
+            DisplayItemCost(cost);
             ItemName.text = NameItem;
             EnchantLevel.sprite = EnchantIcons[SpellLevel];
 
@@ -115,28 +115,28 @@ public class SpellUI : MonoBehaviour
 
     }
 
-    public void DisplayItemCost(CostSpellItem stems)
+    public void DisplayItemCost(CostSpellItem cost)
     {
-        var item = stems.NeedItems;
-        for (int i = 0; i < stems.NeedItems.Length; i++)
+        var needItems = cost.NeedItems;
+        for (int i = 0; i < cost.NeedItems.Length; i++)
         {
-            ItemIcons[i].sprite = item[i].Icon;
+            ItemIcons[i].sprite = needItems[i].Icon;
             ItemIcons[i].enabled = true;
-            if (stems.NeedCountItems[i] > 1)
+            if (cost.NeedCountItems[i] > 1)
             {
-                TextCount[i].text = stems.NeedCountItems[i].ToString();
+                TextCount[i].text = cost.NeedCountItems[i].ToString();
             }
             else
             {
                 TextCount[i].text = null;
             }
         }
-        for (int i = stems.NeedItems.Length; i < 3; i++)
+        for (int i = cost.NeedItems.Length; i < 3; i++)
         {
             ItemIcons[i].enabled = false;
             TextCount[i].text = "";
         }
-        GoldText.text = stems.NeedGold.ToString();
+        GoldText.text = cost.NeedGold.ToString();
     }
     public void DisplayEnchantLevel(int SpellLevel) {
         EnchantLevel.sprite = EnchantIcons[SpellLevel];
