@@ -68,16 +68,16 @@ public class currentItem : MonoBehaviour,IPointerClickHandler, IDropHandler
                 
                     if (inventory.item[index].Equiped == false)
                     {
-                        var i =  inventory.AnswerPanel.transform.GetChild(0).GetComponent<Button>();
-                        i.onClick.RemoveAllListeners();
-                        i.onClick.AddListener(answerpanel.Eqiup);
+                        var button =  inventory.AnswerPanel.transform.GetChild(0).GetComponent<Button>();
+                        button.onClick.RemoveAllListeners();
+                        button.onClick.AddListener(answerpanel.Eqiup);
                     inventory.AnswerPanel.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "EQUIP";
                 }
                 else if (inventory.item[index].Equiped == true)
                 {
-                    var i =  inventory.AnswerPanel.transform.GetChild(0).GetComponent<Button>();
-                    i.onClick.RemoveAllListeners();
-                    i.onClick.AddListener(answerpanel.UnEquip);
+                    var button =  inventory.AnswerPanel.transform.GetChild(0).GetComponent<Button>();
+                    button.onClick.RemoveAllListeners();
+                    button.onClick.AddListener(answerpanel.UnEquip);
                     inventory.AnswerPanel.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "UNEQUIP";
                 }
                 FindObjectOfType<AnswerPanel>().SavedIndex = index;
@@ -239,16 +239,16 @@ public class currentItem : MonoBehaviour,IPointerClickHandler, IDropHandler
         inventory.AnswerPanel.transform.position = new Vector2(transform.position.x + 100, transform.position.y + 100);
         if (inventory.item[index].Equiped == false)
         {
-            var i = inventory.AnswerPanel.transform.GetChild(0).GetComponent<Button>();
-            i.onClick.RemoveAllListeners();
-            i.onClick.AddListener(answerpanel.Eqiup);
+            var button = inventory.AnswerPanel.transform.GetChild(0).GetComponent<Button>();
+            button.onClick.RemoveAllListeners();
+            button.onClick.AddListener(answerpanel.Eqiup);
             inventory.AnswerPanel.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "EQUIP";
         }
         else if (inventory.item[index].Equiped == true)
         {
-            var i = inventory.AnswerPanel.transform.GetChild(0).GetComponent<Button>();
-            i.onClick.RemoveAllListeners();
-            i.onClick.AddListener(answerpanel.UnEquip);
+            var button = inventory.AnswerPanel.transform.GetChild(0).GetComponent<Button>();
+            button.onClick.RemoveAllListeners();
+            button.onClick.AddListener(answerpanel.UnEquip);
             inventory.AnswerPanel.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = "UNEQUIP";
         }
 
