@@ -124,9 +124,9 @@ public class workstation : MonoBehaviour
                         if (j1 + 1 != CachedItems.Count)
                             if (CachedItems[j1 + 1].Amount > CachedItems[j1].Amount)
                             {
-                                ChachedRemovedCraftItem b = new ChachedRemovedCraftItem(CachedItems[j1].itemIndex, CachedItems[j1].Amount);
+                                ChachedRemovedCraftItem swap = new ChachedRemovedCraftItem(CachedItems[j1].itemIndex, CachedItems[j1].Amount);
                                 CachedItems[j1] = CachedItems[j1 + 1];
-                                CachedItems[j1 + 1] = b;
+                                CachedItems[j1 + 1] = swap;
                             }
                     }
                 }

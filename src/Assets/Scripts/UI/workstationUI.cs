@@ -108,49 +108,49 @@ public class workstationUI : MonoBehaviour
         }
     }
 
-    public void DisplayNeedCraftItems(recipe needitems)
+    public void DisplayNeedCraftItems(recipe Recipe)
     {
         for (int i = 0; i < NeedItemParent.childCount; i++)
         {
             Destroy(NeedItemParent.GetChild(i).gameObject);
         }
-        int[] HowMuchItemNeed = new int[needitems.needItems.Length];
+        int[] HowMuchItemNeed = new int[Recipe.needItems.Length];
         for (int i = 0; i < HowMuchItemNeed.Length; i++)
         {
-            HowMuchItemNeed[i] = needitems.needItems[i].NeedCount;
+            HowMuchItemNeed[i] = Recipe.needItems[i].NeedCount;
         }
-        Item CraftItem = needitems.CraftItem;
+        Item CraftItem = Recipe.CraftItem;
         CraftIcon.sprite = CraftItem.Icon;
-        NameIcon.text = CraftItem.nameItem + " x" + needitems.CountCraftItem.ToString();
+        NameIcon.text = CraftItem.nameItem + " x" + Recipe.CountCraftItem.ToString();
         Inventory invenUI = FindObjectOfType<Inventory>();
-        for (int i = 0; i < needitems.needItems.Length; i++)
+        for (int i = 0; i < Recipe.needItems.Length; i++)
         {
             int NowItem = 0;
 
             for (int j = 0; j < invenUI.item.Count; j++)
             {
-                if (invenUI.item[j].id == needitems.needItems[i].needItem.id)
+                if (invenUI.item[j].id == Recipe.needItems[i].needItem.id)
                 {
                     NowItem += invenUI.item[j].countItem;
                 }
             }
             GameObject NItem = Instantiate(NeedItemCraft, NeedItemParent);
-            NItem.transform.GetChild(0).GetComponent<Image>().sprite = needitems.needItems[i].needItem.Icon;
-            NItem.transform.GetChild(1).GetComponent<Text>().text = needitems.needItems[i].needItem.nameItem;
+            NItem.transform.GetChild(0).GetComponent<Image>().sprite = Recipe.needItems[i].needItem.Icon;
+            NItem.transform.GetChild(1).GetComponent<Text>().text = Recipe.needItems[i].needItem.nameItem;
             NItem.transform.GetChild(2).GetComponent<Text>().text = "COUNT:" + NowItem.ToString() + "/" + HowMuchItemNeed[i].ToString();
-            for (int j = 0; j < needitems.needItems[i].AnotherItems.Length; j++)
+            for (int j = 0; j < Recipe.needItems[i].AnotherItems.Length; j++)
             {
                 int AnotherItem = 0;
                 for (int j1 = 0; j1 < invenUI.item.Count; j1++)
                 {
-                    if (invenUI.item[j1].id == needitems.needItems[i].AnotherItems[j].id)
+                    if (invenUI.item[j1].id == Recipe.needItems[i].AnotherItems[j].id)
                     {
                         AnotherItem += invenUI.item[j1].countItem;
                     }
                 }
                 GameObject AnotherItemNItem = Instantiate(NeedItemCraft, NeedItemParent);
-                AnotherItemNItem.transform.GetChild(0).GetComponent<Image>().sprite = needitems.needItems[i].AnotherItems[j].Icon;
-                AnotherItemNItem.transform.GetChild(1).GetComponent<Text>().text = needitems.needItems[i].AnotherItems[j].nameItem;
+                AnotherItemNItem.transform.GetChild(0).GetComponent<Image>().sprite = Recipe.needItems[i].AnotherItems[j].Icon;
+                AnotherItemNItem.transform.GetChild(1).GetComponent<Text>().text = Recipe.needItems[i].AnotherItems[j].nameItem;
                 AnotherItemNItem.transform.GetChild(1).GetComponent<Text>().color = Color.yellow;
                 AnotherItemNItem.transform.GetChild(2).GetComponent<Text>().text = "COUNT:" + AnotherItem.ToString() + "/" + HowMuchItemNeed[i].ToString();
 
