@@ -77,8 +77,7 @@ public class Treasure : MonoBehaviour
                 Item SelectedItem = Inventory.PrefabsParentStatic.transform.GetChild(Drop[itemId].DropID - 1).GetComponent<Item>();
                 Item item = new Item();
                 item.SetPropertis(SelectedItem);
-                int count = Random.Range(Drop[itemId].MinCount , Drop[itemId].MaxCount + 1);
-                item.countItem = count;
+                item.countItem = Random.Range(Drop[itemId].MinCount , Drop[itemId].MaxCount + 1);
                 TreasureChest.items[i] = item;
             }
         }

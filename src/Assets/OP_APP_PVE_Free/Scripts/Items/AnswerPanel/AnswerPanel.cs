@@ -57,8 +57,7 @@ public class AnswerPanel : MonoBehaviour
     void SliderSet()
     {
         SliderObject.SetActive(true);
-        Item item = inven.item[SavedIndex];
-        DivideSlider.maxValue = item.countItem;
+        DivideSlider.maxValue = inven.item[SavedIndex].countItem;
         SliderTextChange();
     }
     public void SliderTextChange()
