@@ -85,7 +85,7 @@ public class TemperatureUI : MonoBehaviour
             yield return new WaitForSeconds(0.01f);
             fill += 2000f / 1000000;
             if (ColorFill < AlfaColor)
-                ColorFill += (float)0.1f / AlfaColor;
+                ColorFill += 0.1f / AlfaColor;
             ScreenImg.color = new Color(1, 1, 1, fill);
             ColorImg.color = new Color(ThisColor.r, ThisColor.g, ThisColor.b, ColorFill / (float)5);
         }
