@@ -133,9 +133,8 @@ public class SettingsData
         LodBias = qua.Levels[6].lodBias;
         AmbientOcclusion = qua.Levels[6].AmbientOcclusion;
     }
-    public Quality LoadQua(Quality qua)
+    public Quality LoadQua(Quality quality)
     {
-        Quality quality = qua;
         quality.Levels[6].Resolusion(ResolusionX, ResolusionY);
         quality.Levels[6].MSAA(MSAA);
         quality.Levels[6].RenderScale(RenderScale);

@@ -16,9 +16,8 @@ public class FoodData
             Buffs.Add(new BuffData(Food.CurrBuffs[i]));
         }
     }
-    public food LoadFood(food Load)
+    public food LoadFood(food CurrFood)
     {
-        food CurrFood = Load;
         CurrFood.Food1 = food;
         CurrFood.Health = Health;
         for (int i = 0; i < Buffs.Count; i++)
