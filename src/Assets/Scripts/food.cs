@@ -98,9 +98,9 @@ public class food : MonoBehaviour
     {
 		if (inventory.item[inventory.SelectedIndex].id == id)
 		{
-            currentItem a = inventory.inventory.transform.GetChild(0).transform.GetChild(inventory.SelectedIndex).GetComponent<currentItem>();
-            a.Remove(1);
-            if (inventory.item[a.index].id == 0)
+            currentItem slot = inventory.inventory.transform.GetChild(0).transform.GetChild(inventory.SelectedIndex).GetComponent<currentItem>();
+            slot.Remove(1);
+            if (inventory.item[slot.index].id == 0)
             {
                 hands.DeleteAllinHands();
             }

@@ -86,14 +86,14 @@ public class QuestUI : MonoBehaviour
         //TalkCells
         for (int i = 0; i < Quest.QuestsTalk.Count; i++)
         {
-            int Val = 0;
+            int AcceptedCount = 0;
             if (Quest.QuestsTalk[i].Accepted)
             {
-                Val = 1;
+                AcceptedCount = 1;
             }
             GameObject TalkCell = Instantiate(QuestTalkPrefab, QuestsParent);
             TalkCell.transform.GetChild(0).GetComponent<Image>().sprite = TalkSprite;
-            TalkCell.transform.GetChild(2).GetComponent<Text>().text = Quest.QuestsTalk[i].NPCname + ":" + Val + "/1";
+            TalkCell.transform.GetChild(2).GetComponent<Text>().text = Quest.QuestsTalk[i].NPCname + ":" + AcceptedCount + "/1";
             if (Quest.QuestsTalk[i].Accepted)
             {
                 TalkCell.transform.GetChild(3).GetComponent<Image>().sprite = CompleteSprite;

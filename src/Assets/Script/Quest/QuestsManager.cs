@@ -22,7 +22,7 @@ public class QuestsManager : MonoBehaviour
         Inventory inventory = FindObjectOfType<Inventory>().GetComponent<Inventory>();
         for (int j = 0; j < Quests.Count; j++)
         {
-            bool Accepted2 = true;
+            bool AllAccepted = true;
             //ForItem
             for (int i = 0; i < Quests[j].QuestsItem.Count; i++)
             {
@@ -97,17 +97,17 @@ public class QuestsManager : MonoBehaviour
             {
                 if (!Quests[j].QuestsItem[i].Accepted && Quests[j].QuestsItem[i].Showing)
                 {
-                    Accepted2 = false;
+                    AllAccepted = false;
                 }
             }
             for (int i = 0; i < Quests[j].QuestsTalk.Count; i++)
             {
                 if (!Quests[j].QuestsTalk[i].Accepted)
                 {
-                    Accepted2 = false;
+                    AllAccepted = false;
                 }
             }
-            if(Accepted2)
+            if(AllAccepted)
             {
                 if (EnableButton)
                 {

@@ -49,40 +49,40 @@ public class StatisticUI : MonoBehaviour
     {
         for (int i = 0; i < PerksParent.childCount; i++)
         {
-            Image sprr = PerksParent.GetChild(i).GetChild(0).GetComponent<Image>();
+            Image icon = PerksParent.GetChild(i).GetChild(0).GetComponent<Image>();
             switch (statistic.Perks[i].Class)
             {
                 case PerkClass.Attack:
-                    sprr.sprite = AttackSprite;
+                    icon.sprite = AttackSprite;
                     break;
                 case PerkClass.AxeAttack:
-                    sprr.sprite = AttackSprite;
+                    icon.sprite = AttackSprite;
                     break;
                 case PerkClass.Defence:
-                    sprr.sprite = DefenceSprite;
+                    icon.sprite = DefenceSprite;
                     break;
                 case PerkClass.Speed:
-                    sprr.sprite = SpeedSprite;
+                    icon.sprite = SpeedSprite;
                     break;
                 case PerkClass.EnergyRecovery:
-                    sprr.sprite = EnergyRecoverySprite;
+                    icon.sprite = EnergyRecoverySprite;
                     break;
                 case PerkClass.Energyspending:
-                    sprr.sprite = EnergySpendingSprite;
+                    icon.sprite = EnergySpendingSprite;
                     break;
                 case PerkClass.Health:
-                    sprr.sprite = MaxHealthSprite;
+                    icon.sprite = MaxHealthSprite;
                     break;
                 default:
                     break;
             }
             if (!statistic.Perks[i].Active)
             {
-                sprr.color = new Color(1, 1, 1, 0.5f);
+                icon.color = new Color(1, 1, 1, 0.5f);
             }
             else
             {
-                sprr.color = new Color(1, 1, 1, 1);
+                icon.color = new Color(1, 1, 1, 1);
             }
         }
         UnusedPointsText.text = "Unused points:" + FindObjectOfType<LevelSystem>().NonActivePoints.ToString();
