@@ -6,10 +6,10 @@ public class DialogsData : MonoBehaviour
     public List<dialogue> dialogs;
     void Start()
     {
-        DialogueManager dialogue = FindObjectOfType<DialogueManager>();
-        for (int i = 0; i < dialogue.DialogParent.childCount; i++)
+        DialogueManager dialogueManager = FindObjectOfType<DialogueManager>();
+        for (int i = 0; i < dialogueManager.DialogParent.childCount; i++)
         {
-            dialogs.Add(dialogue.DialogParent.GetChild(i).GetComponent<dialogue>());
+            dialogs.Add(dialogueManager.DialogParent.GetChild(i).GetComponent<dialogue>());
         }
 
     }

@@ -31,9 +31,9 @@ public class Save : MonoBehaviour
         ItemStorage storage = new ItemStorage(itempos.ItemsInMap);
         TreesStorage Trees =TreeManager.SaveTrees();
         BuildingStorage builds = BuildManager.SaveBuilds();
-        TreasureSaveStorage building = TreasureStorage.Save();
+        TreasureSaveStorage treasures = TreasureStorage.Save();
         EntityStorage entity = entitysave.Save();
-        SaveScript.SaveGame(inven, storage,  temperature,quest, dialogsData, PlayerPos, Trees, builds, WaypointMap,stats,LvlSystem,Time, Food,building, entity);
+        SaveScript.SaveGame(inven, storage,  temperature,quest, dialogsData, PlayerPos, Trees, builds, WaypointMap,stats,LvlSystem,Time, Food,treasures, entity);
 
     }
     private void OnApplicationQuit()

@@ -54,11 +54,11 @@ public class EntitySaveSettings
     public float Ypos;
     public float Zpos;
     public int EntityID;
-    public EntitySaveSettings(Transform position, int id)
+    public EntitySaveSettings(Transform entity, int id)
     {
-        Xpos = position.position.x;
-        Ypos = position.position.y;
-        Zpos = position.position.z;
+        Xpos = entity.position.x;
+        Ypos = entity.position.y;
+        Zpos = entity.position.z;
         EntityID = id;
     }
 }

@@ -108,10 +108,10 @@ public class DialogueManager : MonoBehaviour
                 if (active)
                 {
                     EventTrigger trigger = newButton.AddComponent<EventTrigger>();
-                    var pointerDown = new EventTrigger.Entry();
-                    pointerDown.eventID = EventTriggerType.PointerClick;
-                    pointerDown.callback.AddListener((data) => { SelectDialogMessage(index); });
-                    trigger.triggers.Add(pointerDown);
+                    var pointerClick = new EventTrigger.Entry();
+                    pointerClick.eventID = EventTriggerType.PointerClick;
+                    pointerClick.callback.AddListener((data) => { SelectDialogMessage(index); });
+                    trigger.triggers.Add(pointerClick);
                 }
                 
 
@@ -124,11 +124,11 @@ public class DialogueManager : MonoBehaviour
                 GameObject newButton = Instantiate(ButtonPrefab, ButtonParent);
                 newButton.transform.GetChild(0).GetComponent<Text>().text = dialog.Answers[i];
                 EventTrigger trigger = newButton.AddComponent<EventTrigger>();
-                var pointerDown = new EventTrigger.Entry();
-                pointerDown.eventID = EventTriggerType.PointerClick;
+                var pointerClick = new EventTrigger.Entry();
+                pointerClick.eventID = EventTriggerType.PointerClick;
                 int index = i;
-                pointerDown.callback.AddListener((data) => { SelectDialogMessage(index); });
-                if (dialog.Enabled) trigger.triggers.Add(pointerDown);
+                pointerClick.callback.AddListener((data) => { SelectDialogMessage(index); });
+                if (dialog.Enabled) trigger.triggers.Add(pointerClick);
                 if (!dialog.Enabled)
                 {
                     newButton.GetComponent<Image>().color = new Color(1, 1, 1, 0.5f);

@@ -24,27 +24,27 @@ public class menu : MonoBehaviour
         {
             if (!MenuOpen && !Inventory.AnotherPanelOpen && !Inventory.InvenOpen)
             {
-                Inventory PC = FindObjectOfType<Inventory>();
+                Inventory inventory = FindObjectOfType<Inventory>();
                 Menu.SetActive(true);
                 StartMenu.SetActive(true);
                 Cursor.visible = true;
                 Cursor.lockState = CursorLockMode.None;
                 Inventory.AnotherPanelOpen = true;
-                PC.Player.enabled = false;
+                inventory.Player.enabled = false;
                 MenuOpen = true;
                 Time.timeScale = 0f;
                 return;
             }
             else if (MenuOpen)
             {
-                Inventory PC = FindObjectOfType<Inventory>();
+                Inventory inventory = FindObjectOfType<Inventory>();
                 Menu.SetActive(false);
                 StartMenu.SetActive(true);
                 SettingsMenu.SetActive(false);
                 Cursor.visible = false;
                 Cursor.lockState = CursorLockMode.Locked;
                 Inventory.AnotherPanelOpen = false;
-                PC.Player.enabled = true;
+                inventory.Player.enabled = true;
                 MenuOpen = false;
                 Time.timeScale = 1f;
             }
@@ -52,14 +52,14 @@ public class menu : MonoBehaviour
     }
     public void ClosePanel()
     {
-        Inventory PC = FindObjectOfType<Inventory>();
+        Inventory inventory = FindObjectOfType<Inventory>();
         Menu.SetActive(false);
         StartMenu.SetActive(true);
         SettingsMenu.SetActive(false);
         Cursor.visible = false;
         Cursor.lockState = CursorLockMode.Locked;
         Inventory.AnotherPanelOpen = false;
-        PC.Player.enabled = true;
+        inventory.Player.enabled = true;
         MenuOpen = false;
         Time.timeScale = 1f;
     }
