@@ -40,7 +40,7 @@ public class Sword : MonoBehaviour
             }
         }
     }
-    IEnumerator AnimAxeAttack()
+    IEnumerator AnimSwordAttack()
     {
         anim.speed = statistics.SpeedBuff;
         anim.SetBool("Combo" + AttackIndex.ToString(), true);
@@ -88,7 +88,7 @@ public class Sword : MonoBehaviour
     {
         if (Input.GetKeyDown(KeyCode.Mouse0) && !IsAttack && !Inventory.AnotherPanelOpen && !Inventory.InvenOpen)
         {
-            StartCoroutine(AnimAxeAttack());
+            StartCoroutine(AnimSwordAttack());
         }
         if (Combo)
         {
