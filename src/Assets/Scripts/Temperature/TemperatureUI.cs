@@ -87,7 +87,7 @@ public class TemperatureUI : MonoBehaviour
             if (ColorFill < AlfaColor)
                 ColorFill += 0.1f / AlfaColor;
             ScreenImg.color = new Color(1, 1, 1, fill);
-            ColorImg.color = new Color(ThisColor.r, ThisColor.g, ThisColor.b, ColorFill / (float)5);
+            ColorImg.color = new Color(ThisColor.r, ThisColor.g, ThisColor.b, ColorFill / 5);
         }
     }
     IEnumerator SetAlfa()
@@ -98,7 +98,7 @@ public class TemperatureUI : MonoBehaviour
         {
             yield return new WaitForSeconds(0.01f);
             ColorFill += 0.01f;
-            ColorImg.color = new Color(ThisColor.r, ThisColor.g, ThisColor.b, ColorFill / (float)5);
+            ColorImg.color = new Color(ThisColor.r, ThisColor.g, ThisColor.b, ColorFill / 5);
         }
     }
     public void ResetScreen()
