@@ -52,6 +52,6 @@ public class BedManager : MonoBehaviour
             yield break;
         }
         SaveScript.DeleteSave();
-        UnityEngine.SceneManagement.SceneManager.LoadScene(1);
+        UnityEngine.SceneManagement.SceneManager.LoadScene((int)Scenes.Scene1);
     }
 }
