@@ -243,15 +243,15 @@ public class Enemy : MonoBehaviour
                 else
                 {
 
-                    int num = Random.Range(mob.Drop[i].MinCount, mob.Drop[i].MaxCount + 1);
-                    int add = 1;
-                    for (int h = 0; h < num; h++)
+                    int dropCount = Random.Range(mob.Drop[i].MinCount, mob.Drop[i].MaxCount + 1);
+                    int height = 1;
+                    for (int h = 0; h < dropCount; h++)
                     {
-                        GameObject Drop = Instantiate(Inventory.PrefabsParentStatic.transform.GetChild(mob.Drop[i].DropID - 1).gameObject, new Vector3(transform.position.x, transform.position.y + add, transform.position.z), Quaternion.identity);
+                        GameObject Drop = Instantiate(Inventory.PrefabsParentStatic.transform.GetChild(mob.Drop[i].DropID - 1).gameObject, new Vector3(transform.position.x, transform.position.y + height, transform.position.z), Quaternion.identity);
                         Drop.AddComponent<ItemPos>();
-                        int a = Random.Range(-2, 2);
-                        Drop.GetComponent<Rigidbody>().AddForce(new Vector3(a, 0, a));
-                        add++;
+                        int force = Random.Range(-2, 2);
+                        Drop.GetComponent<Rigidbody>().AddForce(new Vector3(force, 0, force));
+                        height++;
                     }
                     break;
                 }

@@ -7,7 +7,7 @@ public class EnemyRaid : MonoBehaviour
     public EnemySpawnManager ESM;
     public void StartRaid()
     {
-        int a = 0;
+        int raided = 0;
         for (int i = 0; i < ESM.SpawnParent.childCount; i++)
         {
             if (Vector3.Distance(ESM.SpawnParent.GetChild(i).transform.position, bed.position) < 100f)
@@ -17,8 +17,8 @@ public class EnemyRaid : MonoBehaviour
                 {
                     ESM.SpawnParent.GetChild(i).GetComponent<EnemySpawn>().SpawnedEnemy.StartRaid(bed);
                 }
-                a++;
-                if (a > 5)
+                raided++;
+                if (raided > 5)
                 {
                     return;
                 }

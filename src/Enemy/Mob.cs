@@ -41,7 +41,7 @@ public class Mob : MonoBehaviour
             }
         }
     }
-    public void TakeDamage(float dmg, bool Player)
+    public void TakeDamage(float dmg, bool byPlayer)
     {
         if(Cooldown)
         {
@@ -62,7 +62,7 @@ public class Mob : MonoBehaviour
         else if (GetComponent<BoarAI>())
         {
             AU.PlayOneShot(TakeDamageSound);
-            GetComponent<BoarAI>().TakeDamage(Player);
+            GetComponent<BoarAI>().TakeDamage(byPlayer);
         }
         else if (GetComponent<Chicken>())
         {
@@ -96,22 +96,22 @@ public class Mob : MonoBehaviour
             }
             if (GetComponent<BoarAI>())
             {
-                GetComponent<BoarAI>().Deaded(Player);
+                GetComponent<BoarAI>().Deaded(byPlayer);
                 return;
             }
             if (GetComponent<deerAI>())
             {
-                GetComponent<deerAI>().Deaded(Player);
+                GetComponent<deerAI>().Deaded(byPlayer);
                 return;
             }
             if (GetComponent<Chicken>())
             {
-                GetComponent<Chicken>().Deaded(Player);
+                GetComponent<Chicken>().Deaded(byPlayer);
                 return;
             }
             if (GetComponent<CowAI>())
             {
-                GetComponent<CowAI>().Deaded(Player);
+                GetComponent<CowAI>().Deaded(byPlayer);
                 return;
             }
         }
