@@ -15,9 +15,9 @@ public class WolfsPack : MonoBehaviour
     public void SettSettings(int MaxWolf, int findRange, GameObject wolfPrefab)
     {
         Player = GameObject.FindGameObjectWithTag("Player").GetComponent<Transform>();
-        int val = Random.Range(0, MaxWolf);
+        int wolfCount = Random.Range(0, MaxWolf);
         int z = 1;
-        for (int i = 0; i < val; i++)
+        for (int i = 0; i < wolfCount; i++)
         {
             GameObject wolf = Instantiate(wolfPrefab, new Vector3(transform.position.x, transform.position.y, transform.position.z + z), Quaternion.identity);
             z++;

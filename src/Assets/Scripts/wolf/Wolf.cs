@@ -85,9 +85,9 @@ public class Wolf : MonoBehaviour
 
     public void SetAnimal(GameObject animal)
     {
-        bool b = animal.GetComponent<BoarAI>();
+        bool isBoar = animal.GetComponent<BoarAI>();
 
-        if (b && ThisPack.Wolfs.Count == 1) // Проверка Боар ли это или может 1 волк
+        if (isBoar && ThisPack.Wolfs.Count == 1) // Проверка Боар ли это или может 1 волк
             return;
 
         Animal = animal.transform;
@@ -274,14 +274,14 @@ public class Wolf : MonoBehaviour
         {
             if (!Attack && !AttackAnimal)
             {
-                int w = Random.Range(10, 14);
-                yield return new WaitForSeconds(w);
-                int rand = Random.Range(0, IdleSounds.Length);
-                AU.PlayOneShot(IdleSounds[rand]);
+                int waitTime = Random.Range(10, 14);
+                yield return new WaitForSeconds(waitTime);
+                int sound = Random.Range(0, IdleSounds.Length);
+                AU.PlayOneShot(IdleSounds[sound]);
 
-                int x1 = Random.Range(-9, 9);
-                int x2 = Random.Range(-9, 9);
-                Vector3 pos = new Vector3(x1 + ThisPack.Point.x, transform.position.y, x2 + ThisPack.Point.z);
+                int x = Random.Range(-9, 9);
+                int z = Random.Range(-9, 9);
+                Vector3 pos = new Vector3(x + ThisPack.Point.x, transform.position.y, z + ThisPack.Point.z);
                 WolfAI.SetDestination(pos);
 
                 if (Vector3.Distance(gameObject.transform.position, Player.position) > 75)
@@ -327,16 +327,16 @@ public class Wolf : MonoBehaviour
             {
                 if (Random.Range(0, 100) < mob.Drop[I].Chance)
                 {
-                    int kol = Random.Range(mob.Drop[I].MinCount, mob.Drop[I].MaxCount + 1);
+                    int dropCount = Random.Range(mob.Drop[I].MinCount, mob.Drop[I].MaxCount + 1);
                     int height = 1;
-                    for (int j = 0; j < kol; j++)
+                    for (int j = 0; j < dropCount; j++)
                     {
 
 
-                        GameObject dr = Instantiate(Inventory.PrefabsParentStatic.transform.GetChild(mob.Drop[I].DropID - 1).gameObject, new Vector3(transform.position.x, transform.position.y + height, transform.position.z), Quaternion.identity);
-                        dr.AddComponent<ItemPos>();
-                        float rr = Random.Range(-2, 2);
-                        dr.GetComponent<Rigidbody>().AddForce(new Vector3(rr, 0, rr));
+                        GameObject drop = Instantiate(Inventory.PrefabsParentStatic.transform.GetChild(mob.Drop[I].DropID - 1).gameObject, new Vector3(transform.position.x, transform.position.y + height, transform.position.z), Quaternion.identity);
+                        drop.AddComponent<ItemPos>();
+                        float force = Random.Range(-2, 2);
+                        drop.GetComponent<Rigidbody>().AddForce(new Vector3(force, 0, force));
                         height++;
                     }
                 }
