@@ -46,8 +46,8 @@ public class SeeDistance : MonoBehaviour
          yield return new WaitForSeconds(1f);
             for (int i = 0; i < BuildingsParent.childCount; i++)
             {
-                int a = BuildingsParent.childCount;
-                if (BuildingsParent.childCount != a)
+                int BuildingCount = BuildingsParent.childCount;
+                if (BuildingsParent.childCount != BuildingCount)
                 {
                     break;
                 }

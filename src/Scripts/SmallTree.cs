@@ -22,9 +22,9 @@ public class SmallTree : MonoBehaviour
     {
         GameObject clone = Instantiate(TreePrefab, transform.position, Quaternion.identity);
 
-        float rnd = UnityEngine.Random.Range(0, 180);
+        float angle = UnityEngine.Random.Range(0, 180);
         Quaternion rot = new Quaternion();
-        rot.eulerAngles = new Vector3(0, rnd, 0);
+        rot.eulerAngles = new Vector3(0, angle, 0);
         clone.transform.rotation = rot;
         clone.transform.parent = TreeParent;
         Destroy(gameObject);

@@ -111,24 +111,24 @@ public class building : MonoBehaviour
         {
             yield return new WaitForSeconds(0.1f);
 
-            var currtag = false;
+            var stuck = false;
             for (int i = 0; i < InGameObjects.Count; i++)
             {
-                var dir = false;
+                var sameTag = false;
                 if (AllowSameTags)
                 {
                     if(InGameObjects[i].tag == gameObject.tag)
                     {
-                        dir = true;
+                        sameTag = true;
                     }
                 }
-                if (InGameObjects[i].tag != AllowTag && !dir)
+                if (InGameObjects[i].tag != AllowTag && !sameTag)
                 {
-                    currtag = true;
+                    stuck = true;
                 }
             }
 
-            StuckInObject = currtag;
+            StuckInObject = stuck;
         }
     }
 
