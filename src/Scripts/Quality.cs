@@ -47,9 +47,9 @@ public class Quality : MonoBehaviour
         SetDropDowns(CurrentQuality);
         QualitySettings.SetQualityLevel(6);  
     }
-    public void ChangeSavedQua(int i)
+    public void ChangeSavedQua(int level)
     {       
-      QualitySettings.SetQualityLevel(i);        
+      QualitySettings.SetQualityLevel(level);        
     }
     public void ChangeMasterVolume()
     {
@@ -526,16 +526,16 @@ public class QualityLevel
     {
         EnablePostProcces = toggle;  
     }
-    public void MSAA(int index)
+    public void MSAA(int sampleCount)
     {
-        ThisAsset.msaaSampleCount = index;
-        MSAASett = index;
+        ThisAsset.msaaSampleCount = sampleCount;
+        MSAASett = sampleCount;
        
     }
-    public void RenderScale(float index)
+    public void RenderScale(float scale)
     {
-        ThisAsset.renderScale = index;
-        RenderScaleSett = index;     
+        ThisAsset.renderScale = scale;
+        RenderScaleSett = scale;     
     }
     public void LightsPerObjectLimit(int Count)
     {
