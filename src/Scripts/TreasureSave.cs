@@ -17,8 +17,7 @@ public class TreasureSave : MonoBehaviour
                 if (TreasureParent.GetChild(i).GetChild(b) .GetChild(1).GetComponent<Create>())
                 {
                    
-                    ChestSave Save = new ChestSave(TreasureParent.GetChild(i).GetChild(b).GetChild(1).GetComponent<Create>());
-                    storage.TreasureSaves.Add(Save);
+                    storage.TreasureSaves.Add(new ChestSave(TreasureParent.GetChild(i).GetChild(b).GetChild(1).GetComponent<Create>()));
                    
                     storage.ItemSpawns.Add(TreasureParent.GetChild(i).GetChild(b).GetChild(1).GetComponent<Treasure>().Filled);
                     storage.opened.Add(TreasureParent.GetChild(i).GetChild(b).GetChild(1).GetComponent<Treasure>().Open);
