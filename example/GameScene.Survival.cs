@@ -5,7 +5,7 @@ using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using static Kit;
 
-// Issue 6: the food in hand, the locations' temperature and sounds, the perks, the quests, the NPCs and their dialogues.
+// The food in hand, the locations' temperature and sounds, the perks, the quests, the NPCs and their dialogues.
 public partial class GameScene
 {
     partial void BuildSurvival()

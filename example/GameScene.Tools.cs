@@ -5,7 +5,7 @@ using UnityEngine.Events;
 using static Kit;
 using Object = UnityEngine.Object;
 
-// Jobs 25-32: the tools in the hands, the trees, the mobs and their spawns, the buildings and the farming.
+// The tools in the hands, the trees, the mobs and their spawns, the buildings and the farming.
 public partial class GameScene
 {
     partial void BuildTools()

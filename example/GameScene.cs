@@ -8,8 +8,8 @@ using UnityStandardAssets.Characters.FirstPerson;
 using static Kit;
 using Object = UnityEngine.Object;
 
-// Build index 1: the game scene as the editor laid it out. The parts of the world each job area needs are in the
-// other GameScene.*.cs files; this one holds the player, the HUD, the inventory, the item catalogue and the managers.
+// Build index 1: the game scene as the editor laid it out. The trade, survival and tools parts of the world are in
+// the other GameScene.*.cs files; this one holds the player, the HUD, the inventory, the item catalogue and the managers.
 public partial class GameScene
 {
     public const int InventorySize = 18;

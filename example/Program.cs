@@ -1,4 +1,4 @@
-// Starts the game as Unity's player would: the main menu first, then the typed commands of ENGINE.md, one a line.
+// Starts the game as Unity's player would: the main menu first, then the typed commands the README lists, one a line.
 public static class Program
 {
     public static void Main(string[] args)
