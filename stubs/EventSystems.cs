@@ -113,8 +113,7 @@ namespace UnityEngine.EventSystems
 
         static PointerEventData Point(GameObject target, PointerEventData.InputButton button)
         {
-            Vector3 p = target.transform.position;
-            Input.mousePosition = p;
+            Input.mousePosition = target.transform.position;
             return new PointerEventData { button = button };
         }
 
